@@ -22,7 +22,7 @@ public class Item{
 	public Create m_StateCreate;
 	public Idle m_StateIdle;
 	public Patrol m_StatePatrol;
-	public Rotation m_StateRotation;
+	public ItemState.Rotation m_StateRotation;
 	public Zoom m_StateZoom;
 	public GoldAttrace m_StateGoldAttrace;
 	public NitrogenAttrace m_StateNitrogenAttrace;
@@ -154,7 +154,7 @@ public class Item{
 		m_StateCreate = new Create(this);
 		m_StateIdle = new Idle(this);
 		m_StatePatrol = new Patrol(this);
-		m_StateRotation = new Rotation(this);
+		m_StateRotation = new ItemState.Rotation(this);
 		m_StateZoom = new Zoom(this);
 		m_StateGoldAttrace = new GoldAttrace (this);
 		m_StateNitrogenAttrace = new NitrogenAttrace(this);

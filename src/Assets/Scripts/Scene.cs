@@ -50,6 +50,7 @@ public class Scene
 	public int m_nDir;                                      //出发方向 1，顺时针  2， 逆时针
 	
 	public int m_nCameraType;								//摄像机状态 0，默认车后   1，漂移左右  2，全景 3，倒车头追逐  4，倒车头底下追逐 5， 地下移动
+	public class CAMERA_TYPE { public const int BUTTON = 0, LINE = 2; }	//按键操作的摄像机状态: 车后行走 / 全景沿线行走
 	
 	public int GameMissile;                                 //游戏内拾取道具数
 	public int m_nGameNitrogen;                             //游戏内拾取氮气道具数
@@ -346,10 +347,10 @@ public class Scene
 			m_nAngle = 0;
 			
 			m_Camera.transform.eulerAngles = new Vector3(m_nAngle, m_MyMoto.m_Obj.transform.eulerAngles.y - 180, 0);
-			Vector3 dir = (m_Camera.transform.rotation) * (Vector3.back);
+			Vector3 vDir = (m_Camera.transform.rotation) * (Vector3.back);
 			Vector3 offset = (m_Camera.transform.rotation) * new Vector3(0, 0, -8);
 			
-			m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0, m_nHaight, 0) + dir * m_nDistance + offset;
+			m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0, m_nHaight, 0) + vDir * m_nDistance + offset;
 		}
 		//4，倒车
 		else if (type == 4)
@@ -361,9 +362,9 @@ public class Scene
 			m_nAngle = 0;
 			
 			m_Camera.transform.eulerAngles = new Vector3(m_nAngle, m_MyMoto.m_Obj.transform.eulerAngles.y - 220, 0);
-			Vector3 dir = (m_Camera.transform.rotation) * (Vector3.back);
+			Vector3 vDir = (m_Camera.transform.rotation) * (Vector3.back);
 			
-			m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0, m_nHaight, 0) + dir * m_nDistance;
+			m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0, m_nHaight, 0) + vDir * m_nDistance;
 		}
 		//5，超级漂移
 		else if (type == 5)
@@ -375,10 +376,10 @@ public class Scene
 			m_nAngle = 10;
 			
 			m_Camera.transform.eulerAngles = new Vector3(m_nAngle, m_MyMoto.m_Obj.transform.eulerAngles.y, 0);
-			Vector3 dir = (m_Camera.transform.rotation) * (Vector3.back);
+			Vector3 vDir = (m_Camera.transform.rotation) * (Vector3.back);
 			Vector3 offset = (m_Camera.transform.rotation) * new Vector3(0, 0, -5);
 			
-			m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0, m_nHaight, 0) + dir * m_nDistance + offset;
+			m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0, m_nHaight, 0) + vDir * m_nDistance + offset;
 		}
 		//6，地下移动
 		else if (type == 6)
@@ -390,9 +391,9 @@ public class Scene
 			m_nAngle = 10;
 			
 			m_Camera.transform.eulerAngles = new Vector3(m_nAngle, m_MyMoto.m_Obj.transform.eulerAngles.y, 0);
-			Vector3 dir = (m_Camera.transform.rotation) * (-Vector3.forward);
+			Vector3 vDir = (m_Camera.transform.rotation) * (-Vector3.forward);
 			
-			m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0, m_nHaight, 0) + dir * m_nDistance;
+			m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0, m_nHaight, 0) + vDir * m_nDistance;
 		}
 		//7, 复活坐标摄像头
 		else if (type == 7)
@@ -402,9 +403,9 @@ public class Scene
 			m_nAngle = 10;
 			
 			m_Camera.transform.eulerAngles = new Vector3(m_nAngle, m_Template.m_nBrith_Pos[2], 0);
-			Vector3 dir = (m_Camera.transform.rotation) * (-Vector3.forward);
+			Vector3 vDir = (m_Camera.transform.rotation) * (-Vector3.forward);
 			
-			m_Camera.transform.position = new Vector3(m_Template.m_nBrith_Pos[0], 0.6f, m_Template.m_nBrith_Pos[1]) + new Vector3(0, m_nHaight, 0) + dir * m_nDistance;
+			m_Camera.transform.position = new Vector3(m_Template.m_nBrith_Pos[0], 0.6f, m_Template.m_nBrith_Pos[1]) + new Vector3(0, m_nHaight, 0) + vDir * m_nDistance;
 		}
 	}
 	

@@ -1049,7 +1049,7 @@ public class MyMoto
             //增大金币碰撞范围(磁铁吸取)
             for (int i = 0; i < m_Win.m_Scene.m_GoldList.Count; i++)
             {
-                Item item = m_Win.m_Scene.m_GoldList[i];
+                Item item = (Item)m_Win.m_Scene.m_GoldList[i];
                 item.SetCollider(16f, false);
             }
 
@@ -1075,7 +1075,7 @@ public class MyMoto
                 //金币自由状态
                 for (int i = 0; i < m_Win.m_Scene.m_GoldList.Count; i++)
                 {
-                    Item item = m_Win.m_Scene.m_GoldList[i];
+                    Item item = (Item)m_Win.m_Scene.m_GoldList[i];
                     item.SetCollider(1.6f, true);
                 }
             }

@@ -16,6 +16,10 @@ public class UIRevive : MonoBehaviour {
     {
         gameObject.SetActive( false );
         m_Client = Client.GetInstance();
+        BtnRevive = transform.Find( "BtnRevive" ).gameObject;
+        BtnUnRevive = transform.Find( "BtnUnRevive" ).gameObject;
+        LabDescription = transform.Find( "LabDescription" ).GetComponent<UILabel>();
+        LabPrice = transform.Find( "LabPrice" ).GetComponent<UILabel>();
     }
     //初始化复活按钮
     public void Init( int type )

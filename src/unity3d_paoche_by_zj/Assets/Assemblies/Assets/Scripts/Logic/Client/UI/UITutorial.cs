@@ -96,6 +96,8 @@ public class UITutorial : MonoBehaviour {
         m_StepCount = PlayerPrefs.GetInt( "moto_tutroial", TUTORIAL_BUYMOTO_EVENT );
         m_PosIndex = PlayerPrefs.GetInt( "moto_tutroial_pos",0 );
         m_Client = Client.GetInstance();
+        BtnBgObj = transform.Find( "BtnBgObj" ).gameObject;
+        Finger = transform.Find( "Finger" ).gameObject;
     }
 
     public void InitGame()
