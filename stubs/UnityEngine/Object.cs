@@ -84,8 +84,11 @@ namespace UnityEngine
 			for (Type t = src.GetType(); t != typeof(Component); t = t.BaseType)
 			{
 				if (t == typeof(MonoBehaviour)) continue;
+				// 脚本只复制序列化的字段 (公有, 非委托), 引擎组件复制全部
+				bool bScript = t.Assembly != typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					f.SetValue(dst, Remap(f.GetValue(src), map));
+					if (!bScript || (f.IsPublic && !typeof(Delegate).IsAssignableFrom(f.FieldType)))
+						f.SetValue(dst, Remap(f.GetValue(src), map));
 			}
 		}
 

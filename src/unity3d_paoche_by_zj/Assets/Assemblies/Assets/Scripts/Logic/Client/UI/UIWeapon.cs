@@ -76,6 +76,8 @@ public class UIWeapon : MonoBehaviour {
             {
                 EquipObjs[i].SetActive( true );
             }
+            BuyObjs[i].GetComponent<UIGameEvent>().m_nIndex = i;
+            EquipObjs[i].GetComponent<UIGameEvent>().m_nIndex = i;
             EquipObjs[i].GetComponent<UIGameEvent>().onClick = Equip_Event;
         }
         m_Grid = m_Win.transform.Find( "List" ).Find( "ItemList" ).Find( "Grid" ).gameObject;
