@@ -11,8 +11,8 @@ public static class Host
 {
 	public const float FRAME = 1f / 30f;
 
-	// The game's scene: Scene Root (Directional light), the main camera under its parent,
-	// UI Root/Camera/Anchor, and the object that carries Client and RunSdk.
+	// The game's scene: Scene Root (Directional light), the main camera (with its Skybox) under its parent,
+	// UI Root/Camera (NGUI's UICamera)/Anchor, and the object that carries Client and RunSdk.
 	public static GameObject BuildScene()
 	{
 		GameObject sceneRoot = new GameObject("Scene Root");
@@ -23,12 +23,14 @@ public static class Host
 		GameObject cameraRoot = new GameObject("Camera Root");
 		GameObject mainCamera = new GameObject("Main Camera");
 		mainCamera.AddComponent<Camera>();
+		mainCamera.AddComponent<Skybox>();
 		mainCamera.transform.parent = cameraRoot.transform;
 
 		GameObject uiRoot = new GameObject("UI Root");
 		uiRoot.AddComponent<UIRoot>();
 		GameObject uiCamera = new GameObject("Camera");
 		uiCamera.AddComponent<Camera>();
+		uiCamera.AddComponent<UICamera>();
 		uiCamera.transform.parent = uiRoot.transform;
 		GameObject anchor = new GameObject("Anchor");
 		anchor.transform.parent = uiCamera.transform;

@@ -73,7 +73,7 @@ public class RoadTemplateManager{
 		roadTemplate.m_nAimotodeath_List = new int[]{5};
 		roadTemplate.m_nAimotodeath_Birth_Pos = new float[][]{new float[]{60, 0, 2}};
 		roadTemplate.m_nAimotodeath_Hp = new int[]{25};
-		roadTemplate.m_nAimotodeath_Speed = new float[]{20f};
+		roadTemplate.m_nAimotodeath_Speed = new float[]{5f};
 		roadTemplate.m_nAimotodeath_Weapon = new int[]{19};
 		roadTemplate.m_nAwardgold = 1000;
 		roadTemplate.m_nExp = 100;
@@ -112,7 +112,7 @@ public class RoadTemplateManager{
 
 		//m_nId = 4 障碍模式
 		roadTemplate = New(4, "极速障碍", 3);
-		roadTemplate.m_nItem_List = new int[][]{new int[]{17, 1, 9, 10, 14, 16}};
+		roadTemplate.m_nItem_List = new int[][]{new int[]{17, 1, 8, 9, 10, 14, 16}};
 		roadTemplate.m_nCar_List = new int[]{21, 22};
 		roadTemplate.m_nCar_Birth_Pos = new float[][]{new float[]{8, 0}, new float[]{16, 0}};
 		roadTemplate.m_nCar_Speed = new float[]{15f, 20f};
