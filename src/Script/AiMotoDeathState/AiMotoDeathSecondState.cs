@@ -69,24 +69,39 @@ namespace AiMotoDeathSecondState
         }
     }
 
-    //左攻击
-    public class AttackLeft : State<AiMotoDeath>
+    //攻击: 挥动武器, 打中玩家则按武器攻击力扣血, 0.4秒后回到待机
+    public abstract class Attack : State<AiMotoDeath>
     {
-        public AttackLeft(AiMotoDeath owner)
+        private STATUS m_eAttackStatus;
+        private string m_strAnimation;
+        private int m_nWeapon;
+
+        public Attack(AiMotoDeath owner, STATUS eStatus, string strAnimation, int nWeapon)
         {
             m_pOwner = owner;
+            m_eAttackStatus = eStatus;
+            m_strAnimation = strAnimation;
+            m_nWeapon = nWeapon;
+        }
+
+        //攻击范围内的玩家摩托
+        protected abstract MyMoto Check();
+
+        private GameObject Weapon()
+        {
+            return m_nWeapon == 1 ? m_pOwner.m_MotoWeapon1 : m_pOwner.m_MotoWeapon2;
         }
 
         public override void Enter()
         {
-            m_pOwner.m_eSecondStatus = STATUS.ATTACK_LEFT;
+            m_pOwner.m_eSecondStatus = m_eAttackStatus;
             m_nTick = 1;
             m_nTime = 0.0f;
             m_nTimeMax = 0.4f;
-            m_pOwner.m_MotoDriver.CrossFade("Player1_Attack_Left");
-            if (m_pOwner.m_MotoWeapon1 != null)
+            m_pOwner.m_MotoDriver.CrossFade(m_strAnimation);
+            if (Weapon() != null)
             {
-                m_pOwner.m_MotoWeapon1.SetActive(true);
+                Weapon().SetActive(true);
             }
         }
 
@@ -94,7 +109,7 @@ namespace AiMotoDeathSecondState
         {
             if (m_nTick == 1)
             {
-                MyMoto pMyMoto = m_pOwner.CheckLeftAttack();
+                MyMoto pMyMoto = Check();
                 if (pMyMoto != null)
                 {
                     ItemTemplate temp = Client.GetInstance().m_ItemManager.GetTemplate(m_pOwner.m_nWeaponID);
@@ -115,119 +130,50 @@ namespace AiMotoDeathSecondState
 
         public override void Exit()
         {
-            if (m_pOwner.m_MotoWeapon1 != null)
+            if (Weapon() != null)
             {
-                m_pOwner.m_MotoWeapon1.SetActive(false);
+                Weapon().SetActive(false);
             }
             m_pOwner.m_MotoDriver.CrossFade("Player1_Ride");
+        }
+    }
+
+    //左攻击
+    public class AttackLeft : Attack
+    {
+        public AttackLeft(AiMotoDeath owner) : base(owner, STATUS.ATTACK_LEFT, "Player1_Attack_Left", 1)
+        {
+        }
+
+        protected override MyMoto Check()
+        {
+            return m_pOwner.CheckLeftAttack();
         }
     }
 
     //右攻击
-    public class AttackRight : State<AiMotoDeath>
+    public class AttackRight : Attack
     {
-        public AttackRight(AiMotoDeath owner)
+        public AttackRight(AiMotoDeath owner) : base(owner, STATUS.ATTACK_RIGHT, "Player1_Attack_Right", 2)
         {
-            m_pOwner = owner;
         }
 
-        public override void Enter()
+        protected override MyMoto Check()
         {
-            m_pOwner.m_eSecondStatus = STATUS.ATTACK_RIGHT;
-            m_nTick = 1;
-            m_nTime = 0.0f;
-            m_nTimeMax = 0.4f;
-            m_pOwner.m_MotoDriver.CrossFade("Player1_Attack_Right");
-            if (m_pOwner.m_MotoWeapon2 != null)
-            {
-                m_pOwner.m_MotoWeapon2.SetActive(true);
-            }
-        }
-
-        public override void Execute(float nTime)
-        {
-            if (m_nTick == 1)
-            {
-                MyMoto pMyMoto = m_pOwner.CheckRightAttack();
-                if (pMyMoto != null)
-                {
-                    ItemTemplate temp = Client.GetInstance().m_ItemManager.GetTemplate(m_pOwner.m_nWeaponID);
-                    pMyMoto.SetHP(temp != null ? -temp.m_nHp : 0);
-                }
-                m_nTick = 2;
-            }
-            else if (m_nTick == 2)
-            {
-                m_nTime += nTime;
-                if (m_nTime >= m_nTimeMax)
-                {
-                    m_pOwner.ChangeToSecondIdle();
-                    m_nTick = -1;
-                }
-            }
-        }
-
-        public override void Exit()
-        {
-            if (m_pOwner.m_MotoWeapon2 != null)
-            {
-                m_pOwner.m_MotoWeapon2.SetActive(false);
-            }
-            m_pOwner.m_MotoDriver.CrossFade("Player1_Ride");
+            return m_pOwner.CheckRightAttack();
         }
     }
 
     //前攻击
-    public class AttackForward : State<AiMotoDeath>
+    public class AttackForward : Attack
     {
-        public AttackForward(AiMotoDeath owner)
+        public AttackForward(AiMotoDeath owner) : base(owner, STATUS.ATTACK_FORWARD, "Player1_Attack_Left", 1)
         {
-            m_pOwner = owner;
         }
 
-        public override void Enter()
+        protected override MyMoto Check()
         {
-            m_pOwner.m_eSecondStatus = STATUS.ATTACK_FORWARD;
-            m_nTick = 1;
-            m_nTime = 0.0f;
-            m_nTimeMax = 0.4f;
-            m_pOwner.m_MotoDriver.CrossFade("Player1_Attack_Left");
-            if (m_pOwner.m_MotoWeapon1 != null)
-            {
-                m_pOwner.m_MotoWeapon1.SetActive(true);
-            }
-        }
-
-        public override void Execute(float nTime)
-        {
-            if (m_nTick == 1)
-            {
-                MyMoto pMyMoto = m_pOwner.CheckForwardAttack();
-                if (pMyMoto != null)
-                {
-                    ItemTemplate temp = Client.GetInstance().m_ItemManager.GetTemplate(m_pOwner.m_nWeaponID);
-                    pMyMoto.SetHP(temp != null ? -temp.m_nHp : 0);
-                }
-                m_nTick = 2;
-            }
-            else if (m_nTick == 2)
-            {
-                m_nTime += nTime;
-                if (m_nTime >= m_nTimeMax)
-                {
-                    m_pOwner.ChangeToSecondIdle();
-                    m_nTick = -1;
-                }
-            }
-        }
-
-        public override void Exit()
-        {
-            if (m_pOwner.m_MotoWeapon1 != null)
-            {
-                m_pOwner.m_MotoWeapon1.SetActive(false);
-            }
-            m_pOwner.m_MotoDriver.CrossFade("Player1_Ride");
+            return m_pOwner.CheckForwardAttack();
         }
     }
 }

@@ -3,62 +3,18 @@ using UnityEngine;
 namespace MyMotoState
 {
     /**
-     * 前跳状态
+     * 前跳状态: 与左跳同样的弧线, 落地后回到行走
      */
-    public class Jump : State<MyMoto>
+    public class Jump : JumpLeft
     {
-        private float m_nHeight;
-        private float m_nFieldOfView;
-        public Jump(MyMoto owner)
+        public Jump(MyMoto owner) : base(owner)
         {
-            m_pOwner = owner;
         }
 
         public override void Enter()
         {
+            base.Enter();
             m_pOwner.m_eStatus = MyMotoState.STATUS.JUMP;
-            Debug.Log("进入前跳状态: " + m_pOwner.ToString());
-            m_nTick = 1;
-            m_nTime = 0.0f;
-            m_nTimeMax = 0.006f;
-            m_nHeight = 0.0f;
-            m_nFieldOfView = m_pOwner.m_Win.m_Client.m_Camera.fieldOfView;
-            m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, 0);
-        }
-
-        public override void Execute(float nTime)
-        {
-            m_pOwner.m_Win.m_Scene.JumpCamera(m_nHeight, m_nFieldOfView);
-            m_nTime += nTime;
-            if (m_nTime >= m_nTimeMax)
-            {
-                m_nTimeCount = m_nTime;
-                m_nTime = 0.0f;
-                if(m_nTick == 1)
-                {
-                    m_nHeight += m_nTimeCount * 2.5f * 1.8f;
-                    if (m_nHeight >= 2.5f)
-                    {
-                        m_nTick = 2;
-                    }
-                }
-                else if(m_nTick == 2)
-                {
-                    m_nHeight -= m_nTimeCount * 2.5f * 2.0f;
-                    if (m_nHeight <= 0.0f)
-                    {
-                        m_pOwner.m_StateMachine.ChangeState(m_pOwner.m_StateWalk);
-                        m_nTick = -1;
-                        return;
-                    }
-                }
-                m_pOwner.Forward(m_nTimeCount);
-            }
-        }
-
-        public override void Exit()
-        {
-
         }
     }
 
