@@ -13,9 +13,11 @@ public class GameWorld
 	public GameWorld(Action prefs = null)
 	{
 		Engine.Reset();
+		UnityEngine.Random.seed = 1;
 		if (prefs != null) prefs();
 		Host.BuildScene();
 		Client = Client.GetInstance();
+		Client.m_Random = new System.Random(1);
 		Wait(0.2f);
 	}
 

@@ -3,7 +3,9 @@ namespace UnityEngine
 {
 	public sealed class Random
 	{
-		static readonly System.Random s_Rng = new System.Random();
+		static System.Random s_Rng = new System.Random();
+
+		public static int seed { set { s_Rng = new System.Random(value); } }
 
 		// max 不包含
 		public static int Range(int min, int max) { return s_Rng.Next(min, max); }
