@@ -252,6 +252,7 @@ public class RaceTests
 	[InlineData(2, 0, 3, 0f, 0, 4, 0)]
 	[InlineData(3, 0, 0, 70.5f, 100, 2, 466)]
 	[InlineData(3, 0, 0, 30f, 0, 4, 0)]
+	[InlineData(3, 0, 0, 130f, 100, 4, 0)]
 	[InlineData(0, 0, 0, 0f, 100, 1, 1000)]
 	public void EndGivesEachModeItsRankAndReward(int nIndex, int nFinish, int nKills, float fTime, int nHp, int nRank, int nCoin)
 	{

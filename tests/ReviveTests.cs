@@ -33,6 +33,7 @@ public class ReviveTests
 		float z = Z(s);
 		w.Tap("RevivePanel/BtnRevive");
 		Assert.Equal(100, s.m_MyMoto.m_nHp);
+		Assert.Equal(2000, PlayerPrefs.GetInt("moto_currency_gold", 0));
 		Assert.Equal("100%", w.Text(HUD + "HpBar/text"));
 		Assert.False(w.Active("RevivePanel/BtnRevive"));
 		w.Wait(0.2f);
@@ -91,6 +92,7 @@ public class ReviveTests
 		Assert.Equal("1", w.Text(HUD + "Nitrogen"));
 		w.Tap("RevivePanel/BtnRevive");
 		Assert.Equal("4", w.Text(HUD + "Nitrogen"));
+		Assert.Equal(1000, w.Player.m_nGold);
 		Assert.Equal(3, PlayerPrefs.GetInt("moto_items_count_ 3", 0));
 		RaceTrack.Until(w, () => !Offer(w), 4f);
 		Assert.False(w.Client.m_SceneWin.m_bIsPase);
@@ -102,6 +104,7 @@ public class ReviveTests
 		Assert.Equal("花费3000金币购买一击必杀", w.Text("RevivePanel/LabDescription"));
 		w.Tap("RevivePanel/BtnRevive");
 		Assert.Equal(1000, s.m_MyMoto.BuffATK);
+		Assert.Equal(2000, w.Player.m_nGold);
 		RaceTrack.Until(w, () => !Offer(w), 4f);
 		AiMotoDeath foe = s.m_AiMotoDeathList[0];
 		Assert.Equal(75, foe.m_nHp);

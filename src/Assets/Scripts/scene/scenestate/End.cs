@@ -34,6 +34,7 @@ namespace SceneState
                 }
                 else
                 {
+                    m_pOwner.m_nRank = 4;
                     for (int i = 0; i < m_pOwner.m_Template.m_nLimit_Time.Length; i++)
                     {
                         if (m_pOwner.m_Template.m_nLimit_Time[i] >= (int)m_pOwner.m_fCurrenTime)

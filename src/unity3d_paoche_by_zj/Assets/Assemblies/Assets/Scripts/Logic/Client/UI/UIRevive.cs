@@ -71,6 +71,8 @@ public class UIRevive : MonoBehaviour {
         {
             if( m_Client.m_nPlayerBase.m_nGold >= 3000 )
             {
+                m_Client.m_nPlayerBase.UseGold( -3000 );
+                m_Client.m_nPlayerBase.SaveCurrency();
                 PaymentSuccess( m_nType );
             }
             else
@@ -87,6 +89,8 @@ public class UIRevive : MonoBehaviour {
         {
             if( m_Client.m_nPlayerBase.m_nGold >= 6000 )
             {
+                m_Client.m_nPlayerBase.UseGold( -6000 );
+                m_Client.m_nPlayerBase.SaveCurrency();
                 PaymentSuccess( m_nType );
             }
             else
@@ -103,6 +107,8 @@ public class UIRevive : MonoBehaviour {
         {
             if( m_Client.m_nPlayerBase.m_nGold >= 3000 )
             {
+                m_Client.m_nPlayerBase.UseGold( -3000 );
+                m_Client.m_nPlayerBase.SaveCurrency();
                 PaymentSuccess( m_nType );
             }
             else
