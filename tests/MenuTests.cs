@@ -267,6 +267,7 @@ public class MenuTests
 		Assert.Equal("经典竞速", w.Text("MapPanel/List/1/mode"));
 		Assert.Equal("5", w.Text("MapPanel/List/0/star"));
 		Assert.True(w.Active("MapPanel/List/2/lock"));
+		Assert.False(w.Active("MapPanel/List/1/lock"));
 
 		w.Tap("MapPanel/List/2");
 		Assert.Equal("UiMapWin", w.Client.m_strCurrentScriptName);

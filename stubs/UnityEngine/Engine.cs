@@ -255,12 +255,9 @@ namespace UnityEngine
 		static string s_strPath;
 
 		public static int GetInt(string key, int defaultValue) { return s_Values.TryGetValue(key, out object v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue) { return s_Values.TryGetValue(key, out object v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return s_Values.TryGetValue(key, out object v) && v is string ? (string)v : ""; }
-		public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 
 		static void Set(string key, object value) { s_Values[key] = value; Save(); }
@@ -276,8 +273,7 @@ namespace UnityEngine
 				string[] f = line.Split('\t');
 				if (f.Length != 3) continue;
 				string key = Unescape(f[0]), val = Unescape(f[2]);
-				s_Values[key] = f[1] == "int" ? int.Parse(val, CultureInfo.InvariantCulture)
-					: f[1] == "float" ? float.Parse(val, CultureInfo.InvariantCulture) : (object)val;
+				s_Values[key] = f[1] == "int" ? int.Parse(val, CultureInfo.InvariantCulture) : (object)val;
 			}
 		}
 
@@ -287,7 +283,7 @@ namespace UnityEngine
 			var sb = new StringBuilder();
 			foreach (var kv in s_Values)
 			{
-				string type = kv.Value is int ? "int" : kv.Value is float ? "float" : "string";
+				string type = kv.Value is int ? "int" : "string";
 				sb.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t')
 					.Append(Escape(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))).Append('\n');
 			}

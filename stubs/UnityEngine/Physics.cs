@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's physics queries: Collider, BoxCollider, SphereCollider, RaycastHit, Physics.Raycast against boxes and spheres, LayerMask.
+// Stand-in for Unity 4's physics queries: Collider, BoxCollider, RaycastHit, Physics.Raycast against boxes, LayerMask.
 using System;
 
 namespace UnityEngine
@@ -45,26 +45,6 @@ namespace UnityEngine
 			Vector3 ls = t.lossyScale;
 			normal = (t.rotation * new Vector3(n.x / ls.x, n.y / ls.y, n.z / ls.z)).normalized;
 			return near;
-		}
-	}
-
-	public class SphereCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-
-		internal override float Hit(Vector3 origin, Vector3 dir, out Vector3 normal)
-		{
-			Vector3 ls = transform.lossyScale;
-			Vector3 c = transform.TransformPoint(center);
-			float r = radius * Math.Max(Math.Abs(ls.x), Math.Max(Math.Abs(ls.y), Math.Abs(ls.z)));
-			Vector3 oc = origin - c;
-			float b = Vector3.Dot(oc, dir), q = oc.sqrMagnitude - r * r;
-			normal = Vector3.zero;
-			if (q <= 0 || b > 0 || b * b < q) return -1f;
-			float dist = -b - (float)Math.Sqrt(b * b - q);
-			normal = (origin + dir * dist - c).normalized;
-			return dist;
 		}
 	}
 

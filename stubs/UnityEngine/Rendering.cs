@@ -64,7 +64,6 @@ namespace UnityEngine
 		Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
 
 		public void SetColor(string propertyName, Color color) { m_Colors[propertyName] = color; }
-		public Color GetColor(string propertyName) { return m_Colors.TryGetValue(propertyName, out Color c) ? c : new Color(0, 0, 0, 0); }
 	}
 
 	public sealed class Shader : Object
@@ -79,7 +78,6 @@ namespace UnityEngine
 
 		public bool enabled = true;
 		public Material material { get { return m_Material ?? (m_Material = new Material { name = name }); } set { m_Material = value; } }
-		public Material[] materials { get { return new[] { material }; } }
 
 		// 物体的 BoxCollider 大小 (没有就是单位立方体) 乘以缩放
 		public Bounds bounds
@@ -97,18 +95,14 @@ namespace UnityEngine
 
 	public sealed class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 	}
 
-	// 只记下要播的动画名, 不随时间播放
+	// 动画不播放
 	public sealed class Animation : Behaviour
 	{
-		public string clipName { get; private set; }
-		public bool isPlaying { get { return false; } }
-
-		public void CrossFade(string animation) { clipName = animation; }
-		public bool Play(string animation) { clipName = animation; return true; }
+		public void CrossFade(string animation) { }
+		public bool Play(string animation) { return true; }
 	}
 
 	public sealed class AudioClip : Object
@@ -119,16 +113,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public bool mute;
 		public float volume = 1f;
-		public bool isPlaying { get; private set; }
-		public AudioClip lastOneShot { get; private set; }
-
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
+		public void Play() { }
+		public void Stop() { }
+		public void Pause() { }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public sealed class Rigidbody : Component

@@ -30,7 +30,7 @@ public static class SoundManger
 
 	private static AudioClip Load(string clip)
 	{
-		return Resources.Load("Sound/" + clip) as AudioClip;
+		return Resources.Load("Sound/" + clip, typeof(AudioClip)) as AudioClip;
 	}
 
 	private static void Play(AudioSource source, string clip, bool loop, float volume)
