@@ -1,4 +1,4 @@
-// Test helper: a fresh engine world holding the host's scene, driven frame by frame as the host drives it.
+// Test helper: a fresh engine world holding the host's scene and track, driven frame by frame as the host drives it.
 using System;
 using UnityEngine;
 using Xunit;
@@ -15,7 +15,7 @@ public class GameWorld
 		Engine.Reset();
 		UnityEngine.Random.seed = 1;
 		if (prefs != null) prefs();
-		Host.BuildScene();
+		Host.Start();
 		Client = Client.GetInstance();
 		Client.m_Random = new System.Random(1);
 		Wait(0.2f);

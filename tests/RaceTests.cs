@@ -68,7 +68,7 @@ public class RaceTests
 		for (int i = 0; i < 3; i++)
 		{
 			Assert.True(s.m_MotoList[i].m_Obj.transform.position.z > 300f);
-			Assert.Equal(RaceTrack.LANES[(int)s.m_Template.m_nAimoto_Birth_Pos[i][3] - 1], s.m_MotoList[i].m_Obj.transform.position.x, 0.01f);
+			Assert.Equal(Host.LANES[(int)s.m_Template.m_nAimoto_Birth_Pos[i][3] - 1], s.m_MotoList[i].m_Obj.transform.position.x, 0.01f);
 		}
 		Assert.Equal(new[] { 1, 2, 3, 4 }, new[] { s.m_nRank, s.m_MotoList[0].m_nRank, s.m_MotoList[1].m_nRank, s.m_MotoList[2].m_nRank }.OrderBy(r => r).ToArray());
 
@@ -158,8 +158,12 @@ public class RaceTests
 		Assert.Equal(CarState.STATUS.WALK, s.m_CarList[0].m_eStatus);
 		Assert.Matches("^00:1[0-9]\\.[0-9]{2}$", w.Text(HUD + "time"));
 
+		// 最后一段一直按着左: 路和终点线一样宽, 照样冲线
+		RaceTrack.Until(w, () => Z(s) > 1350f);
+		w.Press(HUD + "Left/LeftBtn", true);
 		// 60 秒内到终点: 第一名 700, 加一个金币; 没撞路障; 最后一关没有下一关
 		Assert.True(RaceTrack.Until(w, () => w.Active("SceneWin/ResultPanel")));
+		w.Press(HUD + "Left/LeftBtn", false);
 		Assert.True(s.m_fCurrenTime < 60f);
 		Assert.Equal(1, s.m_nRank);
 		Assert.Equal("[ffffff]排名:[6699ff]第 [00ff00] 1 [6699ff]名", w.Text("SceneWin/ResultPanel/Frame/Rank"));
@@ -239,6 +243,22 @@ public class RaceTests
 		s.m_MyMoto.m_nSceneDistance = 400f;
 		Assert.Equal(2, s.MotoCurrentRank());
 		Assert.Equal(new[] { 1, 3, 4 }, s.m_MotoList.Select(m => m.m_nRank).ToArray());
+	}
+
+	// 模式按钮换成重力感应: 手机向左倾, 摩托向左转; 再按换回按钮
+	[Fact]
+	public void TheModeButtonSwitchesToTiltSteering()
+	{
+		GameWorld w;
+		Scene s = Racing(1, out w);
+		w.Tap(HUD + "Mode");
+		float x = s.m_MyMoto.m_Obj.transform.position.x;
+		Input.SetAcceleration(new Vector3(-0.5f, 0f, 0f));
+		w.Wait(1f);
+		Input.SetAcceleration(Vector3.zero);
+		w.Tap(HUD + "Mode");
+		Assert.True(s.m_MyMoto.m_Obj.transform.position.x < x - 0.3f);
+		Assert.Equal((uint)SceneWin.DIRECT.BUTTON, Comm.DIR_MODE);
 	}
 
 	// 结束时各模式的名次与奖励: 竞速按冲线名次, 生存按击杀数, 障碍按用时, 教程总是第一; 死了是第四

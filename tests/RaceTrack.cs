@@ -1,33 +1,19 @@
-// Test helper: the small straight test track of map 1, built with the engine's own calls (see DESIGN.md,
-// "a race track is input that a caller builds"): a road collider on layer 8, the lane and item paths as
-// iTweenPath prefabs that the race instantiates, and the prefabs whose layer and collider the raycasts need.
+// Test helper: races on the host's track, started and driven as a player does.
 using System;
 using System.IO;
 using UnityEngine;
 
 public static class RaceTrack
 {
-	public static readonly float[] LANES = { 989f, 993f, 997f, 1001f };
-	public const float X = 995f, START = 20f, FINISH = 1500f;
-	// 各关道具路线上道具的 z, 与 RoadTemplate.m_nItem_List 一一对应 (教程的道具紧跟在 UITutorial 的路标之后)
-	public static readonly float[][] ITEM_Z = {
-		new[] { START, 450f, 900f, 1390f, FINISH },
-		new[] { START, 100f, 150f, 200f, 250f, 300f, FINISH },
-		new[] { START, 100f, 300f, 500f, 700f, 900f, FINISH },
-		new[] { START, 100f, 300f, 600f, 700f, 900f, FINISH },
-	};
-
 	// 控制台输出 (引擎把脚本的异常写在这里)
 	public static StringWriter Log;
 
-	// 一个有测试赛道的新世界
+	// 一个新世界, 控制台输出记在 Log 里
 	public static GameWorld World(Action prefs = null)
 	{
 		Log = new StringWriter();
 		Console.SetOut(Log);
-		GameWorld w = new GameWorld(prefs);
-		Build();
-		return w;
+		return new GameWorld(prefs);
 	}
 
 	// 教程之后的玩家, 第 nOpen 关及之前的关卡都已开启
@@ -90,69 +76,5 @@ public static class RaceTrack
 	{
 		for (int i = 0; i < fSeconds / Host.FRAME && !done(); i++) w.Step();
 		return done();
-	}
-
-	// Call after the world has started (the level data is read from the client).
-	public static void Build()
-	{
-		// 路面: 第8层, 顶面 y = 0, z -50..1650
-		GameObject road = new GameObject("Road");
-		road.layer = 8;
-		road.transform.parent = GameObject.Find("Scene Root").transform;
-		road.transform.position = new Vector3(X, -0.5f, 800f);
-		road.AddComponent<BoxCollider>().size = new Vector3(24f, 1f, 1700f);
-
-		// 车道路线: 每100一个路标
-		for (int i = 0; i < 4; i++)
-		{
-			Vector3[] nodes = new Vector3[17];
-			for (int j = 0; j < nodes.Length; j++) nodes[j] = new Vector3(LANES[i], 0f, j * 100f);
-			Path("Map1_1_Path" + (i + 1), nodes, new int[0]);
-		}
-
-		// 道具路线: 各关道具的 z (起点线 START, 终点线 FINISH); 路障在第4车道, 其余在路中间
-		foreach (RoadTemplate level in Client.GetInstance().m_RoadTemplateManager.m_List)
-		{
-			int[] ids = level.m_nItem_List[0];
-			Vector3[] nodes = new Vector3[ids.Length];
-			for (int j = 0; j < ids.Length; j++)
-				nodes[j] = new Vector3(ids[j] == 9 || ids[j] == 10 ? LANES[3] : X, 0f, ITEM_Z[level.m_nId - 1][j]);
-			Path("Map1_" + level.m_nId + "_Item1", nodes, ids);
-		}
-
-		// 道具 (有显示特效的, 碰撞盒在特效上) 与汽车在第14层; 导弹和武器不挨射线
-		foreach (ItemTemplate item in Client.GetInstance().m_ItemManager.m_List)
-		{
-			if (item.m_nId == 15 || item.m_strMesh.StartsWith("weapon")) continue;
-			Prefab("Perfabs/" + item.m_strMesh, 14, item.m_strMesh.StartsWith("car") ? new Vector3(3f, 3f, 5f) : Vector3.one, Vector3.zero);
-			if (item.m_strShow_Effect != "") Prefab("effect/" + item.m_strShow_Effect, 14, Vector3.one, Vector3.zero);
-		}
-		// 摩托在第13层 (玩家的也是: 对手的攻击射线找它), 碰撞盒从路面下一点到头顶
-		foreach (MotoTemplate moto in Client.GetInstance().m_MotoTemplateManager.m_List)
-			Prefab("Perfabs/" + moto.m_strMesh, 13, new Vector3(1.2f, 2f, 2.5f), new Vector3(0f, 0.5f, 0f));
-	}
-
-	// 路线预制体: 比赛实例化它时, 它以 name 登记
-	static void Path(string name, Vector3[] nodes, int[] ids)
-	{
-		GameObject obj = new GameObject(name);
-		obj.SetActive(false);
-		iTweenPath path = obj.AddComponent<iTweenPath>();
-		path.pathName = name;
-		path.nodes.AddRange(nodes);
-		path.itemIds.AddRange(ids);
-		obj.SetActive(true);
-		Resources.Set("Perfabs/" + name, obj);
-	}
-
-	// 占位预制体加上层和碰撞盒
-	static void Prefab(string path, int layer, Vector3 size, Vector3 center)
-	{
-		GameObject obj = (GameObject)Resources.Load(path);
-		obj.layer = layer;
-		BoxCollider box = obj.AddComponent<BoxCollider>();
-		box.size = size;
-		box.center = center;
-		Resources.Set(path, obj);
 	}
 }
