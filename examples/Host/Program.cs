@@ -187,11 +187,11 @@ public static class Host
 	static GameObject Shown(string path)
 	{
 		foreach (Transform t in GameObject.Find("UI Root").GetComponentsInChildren<Transform>())
-			if (("/" + Path(t, null)).EndsWith("/" + path)) return t.gameObject;
+			if (("/" + PathName(t, null)).EndsWith("/" + path)) return t.gameObject;
 		return null;
 	}
 
-	static string Path(Transform t, Transform top)
+	static string PathName(Transform t, Transform top)
 	{
 		string name = t.name;
 		for (t = t.parent; t != null && t != top; t = t.parent) name = t.name + "/" + name;
@@ -213,7 +213,7 @@ public static class Host
 			string seen = (label != null && !string.IsNullOrEmpty(label.text) ? " " + label.text.Replace("\n", " | ") : "")
 				+ (sprite != null && !string.IsNullOrEmpty(sprite.spriteName) ? " [" + sprite.spriteName + "]" : "")
 				+ (button != null && (button.onClick != null || button.onPress != null) ? " [button]" : "");
-			if (seen != "") Console.WriteLine(Path(t, anchor) + ":" + seen);
+			if (seen != "") Console.WriteLine(PathName(t, anchor) + ":" + seen);
 		}
 	}
 }
