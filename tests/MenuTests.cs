@@ -18,6 +18,7 @@ public class MenuTests
 		string file = TempFile();
 		GameWorld w = new GameWorld(() => PlayerPrefs.Open(file));
 		Assert.False(w.Client.m_LoadWin.activeSelf);
+		Assert.Equal(-Screen.width * 0.5f, w.Client.m_nLeft);
 		Assert.Equal("0", w.Text("UIPublicPanel/Info/gold"));
 		Assert.Equal("0/10", w.Text("UIPublicPanel/Info/Physical/count"));
 		w.Wait(1.1f);

@@ -245,26 +245,93 @@ public class RaceTests
 		Assert.Equal(new[] { 1, 3, 4 }, s.m_MotoList.Select(m => m.m_nRank).ToArray());
 	}
 
-	// 模式按钮换成重力感应: 手机向左倾, 摩托向左转; 再按换回按钮
+	// 模式按钮换成重力感应: 手机向左倾, 摩托向左转; 下一场比赛还是重力感应, 照样能转; 再按换回按钮
 	[Fact]
 	public void TheModeButtonSwitchesToTiltSteering()
 	{
 		GameWorld w;
 		Scene s = Racing(1, out w);
 		w.Tap(HUD + "Mode");
-		float x = s.m_MyMoto.m_Obj.transform.position.x;
-		Input.SetAcceleration(new Vector3(-0.5f, 0f, 0f));
-		w.Wait(1f);
-		Input.SetAcceleration(Vector3.zero);
+		for (int i = 0; i < 2; i++)
+		{
+			if (i == 1) s = Racing(1, out w);
+			float x = s.m_MyMoto.m_Obj.transform.position.x;
+			Input.SetAcceleration(new Vector3(-0.5f, 0f, 0f));
+			w.Wait(1f);
+			Input.SetAcceleration(Vector3.zero);
+			Assert.True(s.m_MyMoto.m_Obj.transform.position.x < x - 0.3f);
+		}
 		w.Tap(HUD + "Mode");
-		Assert.True(s.m_MyMoto.m_Obj.transform.position.x < x - 0.3f);
 		Assert.Equal((uint)SceneWin.DIRECT.BUTTON, Comm.DIR_MODE);
+	}
+
+	// 反向行驶到第1个路点 (当前路点 0), 再走一秒: 离开了那里
+	static bool GoesOnFromPointOne(Transform t, Vector3[] path, Action<float> forward)
+	{
+		t.position = path[1];
+		for (int i = 0; i < 10; i++) forward(0.1f);
+		return t.position.z > path[1].z + 1f;
+	}
+
+	// 反向行驶的汽车和AI摩托过了路线起点绕到末尾接着走; AI摩托在路线末尾追上玩家时找的路点不越界
+	[Fact]
+	public void RidersGoingBackwardWrapToTheEndOfTheirPath()
+	{
+		GameWorld w;
+		Scene s = Racing(3, out w);
+		Car car = s.m_CarList[0];
+		car.m_nRoadDir = -1;
+		car.m_nCurrentPos = 0;
+		Assert.True(GoesOnFromPointOne(car.m_Obj.transform, car.m_PathList, car.Forward));
+
+		s = Racing(2, out w);
+		AiMotoDeath foe = s.m_AiMotoDeathList[0];
+		foe.m_nRoadDir = -1;
+		foe.m_nCurrentPos = 0;
+		Assert.True(GoesOnFromPointOne(foe.m_Obj.transform, foe.m_PathList, foe.Forward));
+		int nLast = foe.m_PathList.Length - 1;
+		foe.m_nCurrentPos = nLast - 1;
+		Assert.Equal(nLast, foe.GetNearestPosFromPath(foe.m_PathList[nLast]));
+	}
+
+	// 落后的AI摩托加速 (最多三辆同时); 加速后减速回来, 加速名额也还回来
+	[Fact]
+	public void AnAiMotoGivesBackItsBoostWhenItSlowsDown()
+	{
+		GameWorld w;
+		Scene s = Racing(1, out w);
+		AiMoto moto = s.m_MotoList[0];
+		moto.m_nSpeedFlag = 0;
+		int nCount = s.m_nAddSpeedCount;
+		moto.SpeedFlag(1);
+		Assert.Equal(nCount + 1, s.m_nAddSpeedCount);
+		moto.m_nCurrentSpeed = moto.m_nSpeed + 2f;
+		for (int i = 0; i < 30 && moto.m_nSpeedFlag == 1; i++) moto.Update(Host.FRAME);
+		Assert.Equal(0, moto.m_nSpeedFlag);
+		Assert.Equal(nCount, s.m_nAddSpeedCount);
+	}
+
+	// 扔出武器: 武器从摩托上飞向目标对手, 打中后目标清空, 道具消失
+	[Fact]
+	public void AThrownWeaponFliesToTheTargetAndHitsIt()
+	{
+		GameWorld w;
+		Scene s = Racing(2, out w);
+		Item item = s.m_ItemList.Find(it => it.m_Obj != null);
+		s.m_MyMoto.m_TargetMoto = s.m_AiMotoDeathList[0];
+		item.ChangeToThrowWeapons();
+		Assert.True(item.m_Obj.activeSelf);
+		for (int i = 0; i < 300 && item.m_eStatus != ItemState.STATUS.DEATH; i++) item.Update(0.1f);
+		Assert.Equal(ItemState.STATUS.DEATH, item.m_eStatus);
+		Assert.Null(s.m_MyMoto.m_TargetMoto);
+		Assert.False(item.m_Obj.activeSelf);
 	}
 
 	// 结束时各模式的名次与奖励: 竞速按冲线名次, 生存按击杀数, 障碍按用时, 教程总是第一; 死了是第四
 	[Theory]
 	[InlineData(1, 2, 0, 0f, 100, 2, 400)]
 	[InlineData(1, 4, 0, 0f, 100, 4, 0)]
+	[InlineData(1, 1, 0, 0f, 0, 4, 0)]
 	[InlineData(2, 0, 3, 0f, 100, 1, 800)]
 	[InlineData(2, 0, 2, 0f, 100, 2, 533)]
 	[InlineData(2, 0, 1, 0f, 100, 3, 266)]
@@ -293,12 +360,12 @@ public class RaceTests
 		Assert.Equal(nRank <= 3 ? "win" : "fail", w.Active("SceneWin/ResultPanel/Frame/win") ? "win" : "fail");
 	}
 
-	// 任务没完成: 名次照算, 关卡算通过并开启下一关, 但结算显示失败, 没有经验
+	// 任务没完成: 名次照算, 但这一关算失败: 不算完成, 不开下一关, 扣体力, 没有经验
 	[Theory]
 	[InlineData(1, 1, 2, "[ff0000]收集3个金币(失败)\n")]
 	[InlineData(3, 9, 1, "[ff0000]不撞到路障(失败)\n")]
 	[InlineData(2, 0, 2, "[ff0000]死亡不超过1次(失败)\n")]
-	public void AFailedTaskLosesTheResultButKeepsTheLevel(int nIndex, int nItem, int nCount, string strTask)
+	public void AFailedTaskLosesTheLevel(int nIndex, int nItem, int nCount, string strTask)
 	{
 		GameWorld w;
 		Scene s = Racing(nIndex, out w);
@@ -314,7 +381,8 @@ public class RaceTests
 		Assert.True(w.Active("SceneWin/ResultPanel/Frame/fail"));
 		Assert.Equal("1", w.Text("SceneWin/ResultPanel/GetRewardPanel/Exp/Label"));
 		Assert.Equal(0, w.Player.m_lMotaItmes[0].m_nExperience);
-		Assert.Equal(10, w.Player.m_nPhysical);
-		Assert.Equal(1, w.Player.m_lLevelItems[nIndex].m_nState);
+		Assert.Equal(9, w.Player.m_nPhysical);
+		Assert.Equal(3, w.Player.m_lLevelItems[nIndex].m_nState);
+		Assert.Equal(0, w.Player.m_lLevelItems[nIndex].m_nFinishFlag);
 	}
 }

@@ -78,6 +78,25 @@ public class ReviveTests
 		Assert.DoesNotContain("Exception", RaceTrack.Log.ToString());
 	}
 
+	// 经典竞速没有复活: 血掉光摩托就停下, 比赛失败
+	[Fact]
+	public void DeathInAMatchStopsTheMotoAndLosesTheRace()
+	{
+		GameWorld w = RaceTrack.World(RaceTrack.Player(5000, 4));
+		Scene s = RaceTrack.Start(w, 1);
+		RaceTrack.Until(w, () => Z(s) > 200f);
+		s.m_MyMoto.SetHP(-s.m_MyMoto.m_nHp);
+		Assert.Equal(MyMotoState.STATUS.DEATH, s.m_MyMoto.m_eStatus);
+		Assert.False(Offer(w));
+		float z = Z(s);
+		Assert.True(RaceTrack.Until(w, () => w.Active("SceneWin/ResultPanel"), 3f));
+		Assert.Equal(z, Z(s), 0.5f);
+		Assert.Equal(4, s.m_nRank);
+		Assert.False(s.m_bWin);
+		Assert.Equal(9, w.Player.m_nPhysical);
+		Assert.DoesNotContain("Exception", RaceTrack.Log.ToString());
+	}
+
 	// 路程七成时落后: 竞速第三名以后给氮气x3, 生存没有击杀给一击必杀; 金币够就买下, 倒数后继续
 	[Fact]
 	public void TheRoadGaugeOffersNitrogenOrAOneHitKillForGold()

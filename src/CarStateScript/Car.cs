@@ -223,7 +223,7 @@ public class Car
           m_nCurrentPos--;
           if (m_nCurrentPos <= -1)
           {
-            m_nCurrentPos = m_PathList.Length - 1;
+            m_nCurrentPos = m_PathList.Length - 2;
           }
         }
         

@@ -104,10 +104,6 @@ public class Client : MonoBehaviour
 
     // 物件根节点
     m_SceneRoot = GameObject.Find("Scene Root");
-    // 设置左坐标
-    m_nLeft = -Screen.width * 0.5f * m_nRatio;
-    // 设置顶坐标
-    m_nTop = (Screen.height * 0.5f - Screen.height * 0.22f) * m_nRatio;
 
   }
 
@@ -124,6 +120,10 @@ public class Client : MonoBehaviour
     GameObject uiRoot = GameObject.Find("UI Root");
     UIRoot root = uiRoot.GetComponent<UIRoot>();
     m_nRatio = (float)root.activeHeight / (float)Screen.height;
+    // 设置左坐标
+    m_nLeft = -Screen.width * 0.5f * m_nRatio;
+    // 设置顶坐标
+    m_nTop = (Screen.height * 0.5f - Screen.height * 0.22f) * m_nRatio;
 
     // 获取UIroot锚点
     m_UiAnchor = GameObject.Find("Anchor");

@@ -462,7 +462,7 @@ public class AiMotoDeath
                 }
             }
         }
-        return nPos;
+        return nPos < m_PathList.Length ? nPos : m_PathList.Length - 1;
     }
     
     //设置血量
@@ -642,7 +642,7 @@ public class AiMotoDeath
                     m_nCurrentPos--;
                     if (m_nCurrentPos <= -1)
                     {
-                        m_nCurrentPos = m_PathList.Length - 1;
+                        m_nCurrentPos = m_PathList.Length - 2;
                     }
                 }
             }

@@ -198,6 +198,7 @@ public class SceneWin : MonoBehaviour
 		m_Scene.Create();
 
 		m_bIsPase			= false;
+		LowPassFilterFactor 		= AccelerometerUpdateInterval / LowPassKernelWidthInSeconds;
 		m_bTask				= false;
 
 		m_PaseWin.SetActive(false);

@@ -108,6 +108,9 @@ public class AiMoto
 				m_nCurrentSpeed -= m_Template.m_nAdd_Speed * 2 * nTime;
 				if (m_nCurrentSpeed < m_nSpeed) {
 					m_nCurrentSpeed = m_nSpeed;
+					if (m_nSpeedFlag == 1) {
+						m_Scene.m_nAddSpeedCount--;
+					}
 					m_nSpeedFlag = 0;
 				}
 			} else {

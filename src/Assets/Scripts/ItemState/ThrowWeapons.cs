@@ -33,6 +33,7 @@ namespace ItemState
 				GameObject.Destroy(m_pOwner.m_Scene.m_MyMoto.m_MotoWeapon2);
 				m_pOwner.m_Scene.m_MyMoto.m_MotoWeapon2 = null;
 			}
+			m_AttackTrans = m_pOwner.m_Obj.transform;
 			m_AttackTrans.gameObject.SetActive(true);
 			m_AttackTrans.transform.position =  new Vector3(enemyLocalPosition.x,enemyLocalPosition.y,enemyLocalPosition.z);;
 			

@@ -25,6 +25,10 @@ namespace SceneState
             int nAddCoin = 0;
             if (m_pOwner.m_Template.m_nType == 1)
             {
+                if (m_pOwner.m_MyMoto.m_nHp <= 0)
+                {
+                    m_pOwner.m_nRank = 4;
+                }
             }
             else if (m_pOwner.m_Template.m_nType == 3)
             {
@@ -94,11 +98,6 @@ namespace SceneState
             }
 
             LevelItem mLevelItem = Client.GetInstance().m_SceneWin.m_nLevelItem;
-            if (mLevelItem.m_nState == 0)
-            {
-                mLevelItem.m_nState = (bWin == true) ? 1 : 3;
-            }
-
             if (mLevelItem.m_nTime > (int)m_pOwner.m_fCurrenTime || mLevelItem.m_nTime == 0)
             {
                 if (m_pOwner.m_Template.m_nType == 3)
@@ -147,7 +146,15 @@ namespace SceneState
                         }
                     }
                 }
-                
+            }
+
+            if (mLevelItem.m_nState == 0)
+            {
+                mLevelItem.m_nState = (bWin == true) ? 1 : 3;
+            }
+
+            if (bWin)
+            {
                 mLevelItem.m_nFinishFlag = 1;
 
                 Client.GetInstance().m_nPlayerBase.IsOpenNextLevel();

@@ -2177,8 +2177,10 @@ public class MyMoto
                 m_bRevive = true;
                 m_Client.m_SceneWin.m_bIsPase = true;
                 m_Client.m_ReviveWin.Init(0);
+                return;
             }
         }
+        m_StateMachine.ChangeState(m_StateDeath);
     }
 
     
