@@ -468,7 +468,7 @@ public class Item{
 		id =Client.GetInstance().m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0,Client.GetInstance().m_PublicWin.m_n20RMBGift.Length)];
 		Client.GetInstance().m_SceneWin.m_bIsPase = true;
 		Client.GetInstance().m_PublicWin.m_nGiftType = (int)Comm.PAUSE_TYPE.ITEM_PING_GIFT;
-		Client.GetInstance().m_PublicWin.m_nGiftTemplate = Client.GetInstance().m_GiftEemplateManger.GetTemplate(id);
+		Client.GetInstance().m_PublicWin.m_nGiftTemplate = Client.GetInstance().m_GiftTemplateManager.GetTemplate(id);
 		Client.GetInstance().m_PublicWin.ShowGiftInfo();
 		m_ShowObj.SetActive(false);
 

@@ -59,13 +59,13 @@ public class MenuTests
 		w.Tap("MainPanel/lock");
 		Assert.Equal(19, w.Client.m_PublicWin.m_nGiftType);
 		Assert.Equal(12, w.Client.m_PublicWin.m_nGiftTemplate.m_nId);
-		Assert.Equal(0, w.Player.m_lMotaItmes[1].m_nState);
+		Assert.Equal(0, w.Player.m_lMotoItems[1].m_nState);
 		w.Tap("UIPublicPanel/GoldGift/Info/Close");
 
 		w.Player.m_nGold = moto.m_nDiamond_Price + 100;
 		w.Tap("MainPanel/lock");
 		Assert.Equal(100, w.Player.m_nGold);
-		Assert.Equal(2, w.Player.m_lMotaItmes[1].m_nState);
+		Assert.Equal(2, w.Player.m_lMotoItems[1].m_nState);
 		Assert.True(w.Client.m_MainWin.m_StarBtn.activeSelf);
 
 		w = new GameWorld(() => PlayerPrefs.Open(file));
@@ -83,7 +83,7 @@ public class MenuTests
 	public void UnlockShortfallPicksTheGoldPack(int nShortfall, int nGiftId)
 	{
 		GameWorld w = new GameWorld(GameWorld.Returning(0));
-		w.Player.m_nGold = w.Player.m_lMotaItmes[1].m_nTemplate.m_nDiamond_Price - nShortfall;
+		w.Player.m_nGold = w.Player.m_lMotoItems[1].m_nTemplate.m_nDiamond_Price - nShortfall;
 		w.Tap("MainPanel/lock");
 		Assert.Equal(nGiftId, w.Client.m_PublicWin.m_nGiftTemplate.m_nId);
 	}
@@ -122,7 +122,7 @@ public class MenuTests
 	{
 		GameWorld w = new GameWorld(GameWorld.Returning(0));
 		w.Tap("MainPanel/Property");
-		MotoItem moto = w.Player.m_lMotaItmes[0];
+		MotoItem moto = w.Player.m_lMotoItems[0];
 		int nLevels = moto.m_nTemplate.m_nExp_Update.Length + 1;
 		Assert.Equal("1/" + nLevels, w.Text("PropertyPanel/List/ItemList/2/LevelInfo/Value"));
 
@@ -149,18 +149,18 @@ public class MenuTests
 		w.Tap("MainPanel/Weapon");
 		w.Tap("WeaponPanel/List/ItemList/Grid/1/Buy");
 		Assert.Equal(500, w.Player.m_nGold);
-		Assert.Equal(20, w.Player.m_nWeaponIndex);
+		Assert.Equal(20, w.Player.m_nWeaponID);
 		Assert.Equal(1, PlayerPrefs.GetInt("moto_weaponisbuy_1", 0));
 		w.Tap("WeaponPanel/List/ItemList/Grid/0/Buy");
-		Assert.Equal(19, w.Player.m_nWeaponIndex);
+		Assert.Equal(19, w.Player.m_nWeaponID);
 		w.Tap("WeaponPanel/List/ItemList/Grid/1/Equip");
-		Assert.Equal(20, w.Player.m_nWeaponIndex);
+		Assert.Equal(20, w.Player.m_nWeaponID);
 
 		// 金币不足: 弹出金币礼包, 武器不变
 		w.Tap("WeaponPanel/List/ItemList/Grid/2/Buy");
 		Assert.True(w.Client.m_PublicWin.m_GoldGiftWin.activeSelf);
 		Assert.Equal(14, w.Client.m_PublicWin.m_nGiftType);
-		Assert.Equal(20, w.Player.m_nWeaponIndex);
+		Assert.Equal(20, w.Player.m_nWeaponID);
 		Assert.Equal(0, w.Player.m_nGold);
 	}
 
@@ -173,7 +173,7 @@ public class MenuTests
 		Assert.Equal("超值大礼包", w.Text("UIPublicPanel/ShopPanel/GoldList/List/giftWin/Item0/name"));
 		w.Tap("UIPublicPanel/ShopPanel/GoldList/Gold");
 		Assert.Equal("促销大礼包", w.Text("UIPublicPanel/ShopPanel/GoldList/List/goldWin/Item0/name"));
-		Assert.Equal("[ff0000]现仅需" + w.Client.m_GiftEemplateManger.GetTemplate(14).m_nPrice[0] + "元", w.Text("UIPublicPanel/ShopPanel/GoldList/List/goldWin/Item0/price"));
+		Assert.Equal("[ff0000]现仅需" + w.Client.m_GiftTemplateManager.GetTemplate(14).m_nPrice[0] + "元", w.Text("UIPublicPanel/ShopPanel/GoldList/List/goldWin/Item0/price"));
 		w.Tap("UIPublicPanel/ShopPanel/GoldList/physical");
 		Assert.Equal("20点体力", w.Text("UIPublicPanel/ShopPanel/GoldList/List/physicalWin/Item0/name"));
 
@@ -187,7 +187,7 @@ public class MenuTests
 		Assert.False(w.Active("PromptWin"));
 
 		// 礼包说明: 点礼包里的道具显示其说明
-		w.Client.m_PublicWin.m_nGiftTemplate = w.Client.m_GiftEemplateManger.GetTemplate(16);
+		w.Client.m_PublicWin.m_nGiftTemplate = w.Client.m_GiftTemplateManager.GetTemplate(16);
 		w.Client.m_PublicWin.ShowGiftInfo();
 		w.Tap("UIPublicPanel/GiftInfo1/Info/0");
 		Assert.Equal("导弹", w.Text("UIPublicPanel/TipWind/name"));
@@ -201,15 +201,15 @@ public class MenuTests
 		GameWorld w = new GameWorld(GameWorld.Returning(0, 0));
 		UIPublicWin pub = w.Client.m_PublicWin;
 		pub.m_nGiftType = 0;
-		pub.GetGift(w.Client.m_GiftEemplateManger.GetTemplate(18));
+		pub.GetGift(w.Client.m_GiftTemplateManager.GetTemplate(18));
 		Assert.Equal(new int[] { 1 + 2, 2, 2, 2, 2, 2 }, w.Player.m_nItemsCount);
 		Assert.Equal(2, w.Player.m_nPhysical);
-		pub.GetGift(w.Client.m_GiftEemplateManger.GetTemplate(15));
+		pub.GetGift(w.Client.m_GiftTemplateManager.GetTemplate(15));
 		Assert.Equal(10000, w.Player.m_nGold);
-		Assert.Equal(1, w.Player.m_lMotaItmes[3].m_nState);
+		Assert.Equal(1, w.Player.m_lMotoItems[3].m_nState);
 		// 复活礼包的金币不入账
 		pub.m_nGiftType = 15;
-		pub.GetGift(w.Client.m_GiftEemplateManger.GetTemplate(12));
+		pub.GetGift(w.Client.m_GiftTemplateManager.GetTemplate(12));
 		Assert.Equal(10000, w.Player.m_nGold);
 		Assert.Equal(7, PlayerPrefs.GetInt("moto_items_count_ 0", 0));
 	}
@@ -335,13 +335,13 @@ public class MenuTests
 		w.Tap("UIPublicPanel/GiftInfo2/Info/Buy");
 		Assert.Equal("购买摩托", w.Dialog());
 		w.Tap("TutorialPanel/lock(Clone)");
-		Assert.Equal(2, w.Player.m_lMotaItmes[0].m_nState);
+		Assert.Equal(2, w.Player.m_lMotoItems[0].m_nState);
 		Assert.Equal("进入武器界面，购买武器", w.Dialog());
 		w.Tap("TutorialPanel/Weapon(Clone)");
 		Assert.Equal("UIWeapon", w.Client.m_strCurrentScriptName);
 		w.Tap("TutorialPanel/Buy(Clone)");
 		Assert.Equal(500, w.Player.m_nGold);
-		Assert.Equal(19, w.Player.m_nWeaponIndex);
+		Assert.Equal(19, w.Player.m_nWeaponID);
 		w.Tap("TutorialPanel/Return(Clone)");
 		Assert.Equal("MainWin", w.Client.m_strCurrentScriptName);
 		Assert.Equal("体验暴力摩托", w.Dialog());
@@ -353,7 +353,7 @@ public class MenuTests
 		Assert.Equal("UIProperty", w.Client.m_strCurrentScriptName);
 		Assert.Equal("点击升级，强化属性", w.Dialog());
 		w.Tap("TutorialPanel/LevelUp(Clone)");
-		Assert.Equal(2, w.Player.m_lMotaItmes[0].m_nLevel);
+		Assert.Equal(2, w.Player.m_lMotoItems[0].m_nLevel);
 		Assert.Equal("恭喜您完成教程", w.Dialog());
 		Assert.Equal(1, PlayerPrefs.GetInt("moto_tutroialupdate_index", 0));
 	}

@@ -211,7 +211,7 @@ public class RaceTests
 		Assert.Equal(1, s.m_nRank);
 		Assert.Equal("[ffffff]排名:[6699ff]第 [00ff00]1 [6699ff]名", w.Text("SceneWin/ResultPanel/Frame/Rank"));
 		Assert.Equal(nGold + 1000, w.Player.m_nGold);
-		Assert.Equal(2, w.Player.m_lMotaItmes[0].m_nLevel);
+		Assert.Equal(2, w.Player.m_lMotoItems[0].m_nLevel);
 		Assert.False(w.Active("SceneWin/ResultPanel/Frame/restart"));
 		Assert.False(w.Active("SceneWin/ResultPanel/Frame/next"));
 		Assert.StartsWith("1,1,1,", PlayerPrefs.GetString("moto_levelItem0"));
@@ -380,7 +380,7 @@ public class RaceTests
 		Assert.Equal(strTask, w.Text("SceneWin/ResultPanel/Frame/condition1"));
 		Assert.True(w.Active("SceneWin/ResultPanel/Frame/fail"));
 		Assert.Equal("1", w.Text("SceneWin/ResultPanel/GetRewardPanel/Exp/Label"));
-		Assert.Equal(0, w.Player.m_lMotaItmes[0].m_nExperience);
+		Assert.Equal(0, w.Player.m_lMotoItems[0].m_nExperience);
 		Assert.Equal(9, w.Player.m_nPhysical);
 		Assert.Equal(3, w.Player.m_lLevelItems[nIndex].m_nState);
 		Assert.Equal(0, w.Player.m_lLevelItems[nIndex].m_nFinishFlag);

@@ -73,7 +73,7 @@ public class Client : MonoBehaviour
 	//摩托车数据
 	public MotoTemplateManager      m_MotoTemplateManager;
   //抽奖数据
-  public GiftTemplateManager      m_GiftEemplateManger;
+  public GiftTemplateManager      m_GiftTemplateManager;
 
 
 	//金币数
@@ -139,8 +139,8 @@ public class Client : MonoBehaviour
     m_MotoTemplateManager = new MotoTemplateManager();
     m_MotoTemplateManager.Create();
 
-    m_GiftEemplateManger = new GiftTemplateManager();
-    m_GiftEemplateManger.Create();
+    m_GiftTemplateManager = new GiftTemplateManager();
+    m_GiftTemplateManager.Create();
 
     m_nPlayerBase = new PlayerBase();
     m_nPlayerBase.Init();

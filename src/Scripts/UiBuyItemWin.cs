@@ -36,7 +36,7 @@ public class UiBuyItemWin : MonoBehaviour
 		
 		m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_nCurrentMotoIndex;
 
-		ShowMoto (m_Client.m_nPlayerBase.m_lMotaItmes [m_nCurrentMotoIndex]);
+		ShowMoto (m_Client.m_nPlayerBase.m_lMotoItems [m_nCurrentMotoIndex]);
 
 		WinEvent ();
 	}
@@ -52,7 +52,7 @@ public class UiBuyItemWin : MonoBehaviour
 		SoundManger.playOneShot (Comm.SOUND_BTN, 0.5f);
 		
 		
-		MotoItem nMotoTemplate = m_Client.m_nPlayerBase.m_lMotaItmes [m_nCurrentMotoIndex];
+		MotoItem nMotoTemplate = m_Client.m_nPlayerBase.m_lMotoItems [m_nCurrentMotoIndex];
 		
 		if (nMotoTemplate.m_nState == 0) {
 		} else {
@@ -132,7 +132,7 @@ public class UiBuyItemWin : MonoBehaviour
 			m_StarBtn.GetComponent<UISprite> ().spriteName = "Main_lock_bt";
 		} else if (motoItem.m_nState == 1) {
 			
-			m_Client.m_nPlayerBase.m_lMotaItmes [m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
+			m_Client.m_nPlayerBase.m_lMotoItems [m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
 			
 			m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
 			
@@ -144,7 +144,7 @@ public class UiBuyItemWin : MonoBehaviour
 		}
 		
 		//模拟捡武器
-		int nID = m_Client.m_nPlayerBase.m_nWeaponIndex;
+		int nID = m_Client.m_nPlayerBase.m_nWeaponID;
 		
 		GameObject m_objWeapon3;
 		
@@ -166,7 +166,7 @@ public class UiBuyItemWin : MonoBehaviour
 		m_objWeapon3.transform.localPosition = Vector3.zero;
 		m_objWeapon3.transform.localEulerAngles = Vector3.zero;
 		
-		nID = m_Client.m_nPlayerBase.m_nWeaponIndex;
+		nID = m_Client.m_nPlayerBase.m_nWeaponID;
 		
 		AttachWeapon (nID, m_objWeapon3);
 		
@@ -214,7 +214,7 @@ public class UiBuyItemWin : MonoBehaviour
 			
 			m_Client.m_PublicWin.m_nGiftType = 10;
 			
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate (16);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate (16);
 			
 			m_Client.m_PublicWin.GiftWin_BuyBt_Event (null, -1);
 		} else if (index == 3) {
@@ -223,7 +223,7 @@ public class UiBuyItemWin : MonoBehaviour
 			
 			m_Client.m_PublicWin.m_nGiftType = 13;
 			
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate (9);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate (9);
 			
 			m_Client.m_PublicWin.GiftWin_BuyBt_Event (null, -1);
 			

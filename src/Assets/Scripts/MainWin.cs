@@ -93,18 +93,18 @@ public class MainWin : MonoBehaviour {
 		if (m_Client.m_nPlayerBase.IsTutorial == 1)
 		{
 			//检查当前可用摩托
-			if (m_Client.m_nPlayerBase.m_lMotaItmes[3].m_nState != 0)
+			if (m_Client.m_nPlayerBase.m_lMotoItems[3].m_nState != 0)
 			{
 				m_nCurrentMotoIndex = 3;
 			}
-			else if (m_Client.m_nPlayerBase.m_lMotaItmes[2].m_nState != 0){
+			else if (m_Client.m_nPlayerBase.m_lMotoItems[2].m_nState != 0){
 				m_nCurrentMotoIndex = 3;
 			}
-			else if (m_Client.m_nPlayerBase.m_lMotaItmes[1].m_nState != 0)
+			else if (m_Client.m_nPlayerBase.m_lMotoItems[1].m_nState != 0)
 			{
 				m_nCurrentMotoIndex = 2;
 			}
-			else if (m_Client.m_nPlayerBase.m_lMotaItmes[0].m_nState != 0)
+			else if (m_Client.m_nPlayerBase.m_lMotoItems[0].m_nState != 0)
 			{
 				if (m_Client.m_nPlayerBase.IsTutorialUpdate == 0)
 					m_nCurrentMotoIndex = 0;
@@ -116,7 +116,7 @@ public class MainWin : MonoBehaviour {
 				m_nCurrentMotoIndex = 0;
 			}
 		}
-		ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]);
+		ShowMoto(m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex]);
 
 
 		//判断是否显示更多游戏
@@ -234,7 +234,7 @@ public class MainWin : MonoBehaviour {
 
 		if(motoItem.m_nState != 0)
 		{
-			m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
+			m_Client.m_nPlayerBase.m_lMotoItems[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
 			m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
 			motoItem.m_nState = 2;
 			m_StarBtn.SetActive(true);
@@ -303,7 +303,7 @@ public class MainWin : MonoBehaviour {
 			{
 				nGiftId = m_Client.m_PublicWin.m_n20RMBGift[Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
 			}
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(nGiftId);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(nGiftId);
 
 			//显示礼包
 			m_Client.m_PublicWin.ShowGiftInfo();
@@ -318,7 +318,7 @@ public class MainWin : MonoBehaviour {
 		SoundManger.playOneShot(Comm.SOUND_BTN, 0.5f);
 		
 		//获得摩托项
-		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex];
+		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex];
 		if (m_nCurrentMotoIndex == 0 || m_nCurrentMotoIndex == 1 || m_nCurrentMotoIndex == 2)
 		{
 			//判断钻石是否足够
@@ -352,14 +352,14 @@ public class MainWin : MonoBehaviour {
 				{
 					nGiftId = 14;
 				}
-				m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(nGiftId);
+				m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(nGiftId);
 				//显示礼包
 				m_Client.m_PublicWin.ShowGiftInfo();
 			}
 		}
 		else if (m_nCurrentMotoIndex == 3)
 		{
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(15);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(15);
 			//显示礼包
 			m_Client.m_PublicWin.ShowGiftInfo();
 		}
@@ -372,15 +372,15 @@ public class MainWin : MonoBehaviour {
 		m_LockBtn.SetActive(false);
 		m_StarBtn.SetActive(true);
 		
-		m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
+		m_Client.m_nPlayerBase.m_lMotoItems[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
 		m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
-		m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nState = 2;
+		m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nState = 2;
 		
 		if(m_nCurrentMotoIndex == 1 || m_nCurrentMotoIndex == 2)
 		{
 			
 			//减掉金币
-			MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex];
+			MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex];
 			m_Client.m_nPlayerBase.UseGold( -motoItem.m_nTemplate.m_nDiamond_Price);
 		}
 
@@ -407,9 +407,9 @@ public class MainWin : MonoBehaviour {
 		m_nCurrentMotoIndex --;
 		if(m_nCurrentMotoIndex == -1)
 		{
-			m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_lMotaItmes.Count - 1;
+			m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_lMotoItems.Count - 1;
 		}
-		ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]);
+		ShowMoto(m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex]);
 	}
 	//后一辆
 	private void Main_BackBt_Event(GameObject obj, int index){
@@ -418,11 +418,11 @@ public class MainWin : MonoBehaviour {
 		SoundManger.playOneShot(Comm.SOUND_BTN, 0.5f);
 
 		m_nCurrentMotoIndex ++;
-		if(m_nCurrentMotoIndex == m_Client.m_nPlayerBase.m_lMotaItmes.Count)
+		if(m_nCurrentMotoIndex == m_Client.m_nPlayerBase.m_lMotoItems.Count)
 		{
 			m_nCurrentMotoIndex = 0;
 		}
-		ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]);
+		ShowMoto(m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex]);
 	}
 	//清理摩托
 	public void ClearMotoModle(){
@@ -522,7 +522,7 @@ public class MainWin : MonoBehaviour {
 		//随机获得礼包
 		int nGiftId = m_Client.m_PublicWin.m_n20RMBGift[Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
 		//获得礼包模版
-		m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(nGiftId);
+		m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(nGiftId);
 		//设置礼包按钮文字
 		UILabel uiTxt = m_GiftObj.GetComponentInChildren<UILabel>();
 		uiTxt.text = m_nGiftTemplate.m_strName;

@@ -54,7 +54,7 @@ public class MotoChangeWin : MonoBehaviour {
 	
 	//显示摩托
 	private void ShowMoto(){
-		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex];
+		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex];
 		//显示摩托名
 		m_Client.m_PublicWin.ShowMotoName(motoItem);
 		if(motoItem.m_nState == 0)
@@ -72,14 +72,14 @@ public class MotoChangeWin : MonoBehaviour {
 		m_nCurrentMotoIndex --;
 		if(m_nCurrentMotoIndex == -1)
 		{
-			m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_lMotaItmes.Count - 1;
+			m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_lMotoItems.Count - 1;
 		}
 		ShowMoto();
 	}
 	//后一辆
 	private void MotoChange_BackBt_Event(GameObject obj, int index){
 		m_nCurrentMotoIndex ++;
-		if(m_nCurrentMotoIndex == m_Client.m_nPlayerBase.m_lMotaItmes.Count)
+		if(m_nCurrentMotoIndex == m_Client.m_nPlayerBase.m_lMotoItems.Count)
 		{
 			m_nCurrentMotoIndex = 0;
 		}

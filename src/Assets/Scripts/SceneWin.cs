@@ -485,7 +485,7 @@ public class SceneWin : MonoBehaviour
 			}
 			m_bIsPase = true;
 			m_Client.m_PublicWin.m_nGiftType = 12;
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(9);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(9);
 			m_Client.m_PublicWin.ShowGiftInfo();
 
 		}
@@ -538,7 +538,7 @@ public class SceneWin : MonoBehaviour
 			Debug.LogError("导弹数量不够!");
 			m_bIsPase	= true;
 			m_Client.m_PublicWin.m_nGiftType = 11;
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(16);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(16);
 			m_Client.m_PublicWin.ShowGiftInfo();
 
 		}
@@ -1004,15 +1004,15 @@ public class SceneWin : MonoBehaviour
 		SetGetRewardPanel( 1, m_Scene.m_MotoGetItems[(int)Comm.ITEM.GOLD] + nGold, m_Scene.m_Template.m_nExp );
 
 		int tempMotoIndex		= m_Client.m_nPlayerBase.m_nCurrentMotoIndex;
-		int tempLevel			= m_Client.m_nPlayerBase.m_lMotaItmes[tempMotoIndex].m_nLevel;
-		int tempExp				= m_Client.m_nPlayerBase.m_lMotaItmes[tempMotoIndex].m_nExperience;
-		int nO_exp				= m_Client.m_nPlayerBase.m_lMotaItmes[tempMotoIndex].m_nTemplate.m_nExp_Update.Length + 1;
+		int tempLevel			= m_Client.m_nPlayerBase.m_lMotoItems[tempMotoIndex].m_nLevel;
+		int tempExp				= m_Client.m_nPlayerBase.m_lMotoItems[tempMotoIndex].m_nExperience;
+		int nO_exp				= m_Client.m_nPlayerBase.m_lMotoItems[tempMotoIndex].m_nTemplate.m_nExp_Update.Length + 1;
 		m_labLevel.text			= tempLevel.ToString()+"/"+nO_exp.ToString();
 		if(tempLevel >= nO_exp){
 			m_sliExperience.value		= 1.0f;
 			m_labExpPercentage.text		= "--/--";
 		}else{
-			int nSliderMax				= 		m_Client.m_nPlayerBase.m_lMotaItmes[tempMotoIndex].m_nTemplate.m_nExp_Update[tempLevel - 1];
+			int nSliderMax				= 		m_Client.m_nPlayerBase.m_lMotoItems[tempMotoIndex].m_nTemplate.m_nExp_Update[tempLevel - 1];
 			m_sliExperience.value		=		tempExp * 1.0f / nSliderMax;
 			m_labExpPercentage.text		=		tempExp +"/"+ nSliderMax;
 		}
@@ -1314,7 +1314,7 @@ public class SceneWin : MonoBehaviour
 
 	public void ShowGift(int giftId)
 	{
-		m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(giftId);
+		m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(giftId);
 		m_Client.m_PublicWin.ShowGiftInfo();
 	}
 
@@ -1331,7 +1331,7 @@ public class SceneWin : MonoBehaviour
 			giftId = giftId2;
 		}
 
-		m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(giftId);
+		m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(giftId);
 		m_Client.m_PublicWin.ShowGiftInfo();
 	}
 

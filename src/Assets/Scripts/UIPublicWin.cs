@@ -247,7 +247,7 @@ public class UIPublicWin : MonoBehaviour
             if (m_Client.m_RunSdk.GetPopupOrder() == 0 || Client.GetInstance().m_nPlayerBase.IsTutorialUpdate == 0) {
                 return;
             }
-            m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(20);
+            m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(20);
             
             if (m_Client.m_RunSdk.GetPopupOrder() != 0) {
                 ShowGiftInfo();
@@ -264,7 +264,7 @@ public class UIPublicWin : MonoBehaviour
             } else {
                 n15Gilf = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
             }
-            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(n15Gilf);
+            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(n15Gilf);
             m_Client.m_PublicWin.ShowGiftInfo();
         }
     }
@@ -272,14 +272,14 @@ public class UIPublicWin : MonoBehaviour
     public void UIPublic_GoldBt_Event(GameObject obj, int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 0.5f);
-        m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(14);
+        m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(14);
         ShowGoldGiftWin(m_nGiftTemplate);
     }
     
     public void UIPublic_PhysicalBt_Event(GameObject obj, int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 0.5f);
-        m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(7);
+        m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(7);
         ShowPhysicalGiftWin(m_nGiftTemplate);
     }
 
@@ -333,7 +333,7 @@ public class UIPublicWin : MonoBehaviour
         int phoneType = m_Client.m_RunSdk.GetPhoneType() < 1 ? 0 : m_Client.m_RunSdk.GetPhoneType() % 4 - 1;
         for (int i = 0; i < m_nGoldID.Length; i++)
         {
-            giftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGoldID[i]);
+            giftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[i]);
             tran = m_BuyGoldWin.transform.Find("Item" + i);
             label = tran.Find("name").GetComponent<UILabel>();
             label.text = giftTemplate.m_strName;
@@ -366,7 +366,7 @@ public class UIPublicWin : MonoBehaviour
         int phoneType = m_Client.m_RunSdk.GetPhoneType() < 1 ? 0 : m_Client.m_RunSdk.GetPhoneType() % 4 - 1;
         for (int i = 0; i < m_nPhysicalID.Length; i++)
         {
-            giftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nPhysicalID[i]);
+            giftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[i]);
             tran = m_PhysicalWin.transform.Find("Item" + i);
             label = tran.Find("name").GetComponent<UILabel>();
             label.text = giftTemplate.m_strName;
@@ -400,7 +400,7 @@ public class UIPublicWin : MonoBehaviour
         int phoneType = m_Client.m_RunSdk.GetPhoneType() < 1 ? 0 : m_Client.m_RunSdk.GetPhoneType() % 4 - 1;
         for (int i = 0; i < m_nGiftObjList.Length; i++)
         {
-            giftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGiftID[i]);
+            giftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nGiftID[i]);
             tran = m_nGiftObjList[i];
             label = tran.Find("Count").GetComponent<UILabel>();
             label.text = giftTemplate.m_strDes;
@@ -427,7 +427,7 @@ public class UIPublicWin : MonoBehaviour
     public void BuyGold_BuyBt_Event(GameObject obj, int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 0.5f);
-        m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGoldID[index]);
+        m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nGoldID[index]);
         if (m_Client.m_RunSdk != null)
         {
             m_Client.m_RunSdk.Order(m_nGiftTemplate.m_nSdk_Id);
@@ -438,7 +438,7 @@ public class UIPublicWin : MonoBehaviour
     public void BuyPhysical_BuyBt_Event(GameObject obj, int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 0.5f);
-        m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nPhysicalID[index]);
+        m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nPhysicalID[index]);
         if (m_Client.m_RunSdk != null)
         {
             m_Client.m_RunSdk.Order(m_nGiftTemplate.m_nSdk_Id);
@@ -450,7 +450,7 @@ public class UIPublicWin : MonoBehaviour
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 0.5f);
         Debug.Log(index);
-        m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGiftID[index]);
+        m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nGiftID[index]);
         if (m_Client.m_RunSdk != null)
         {
             m_Client.m_RunSdk.Order(m_nGiftTemplate.m_nSdk_Id);
@@ -799,7 +799,7 @@ public class UIPublicWin : MonoBehaviour
 
     public void IsShowFreeGift() {
         if (m_Client.m_nPlayerBase.m_nGetFreeGift == 0) {
-            m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nFreeGiftID);
+            m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nFreeGiftID);
             m_nGiftType = 1;
             ShowGiftInfo();
         }
@@ -846,8 +846,8 @@ public class UIPublicWin : MonoBehaviour
             }
             else if (giftTemplate.m_nContent[i][0] == 10)
             {
-                if (m_Client.m_nPlayerBase.m_lMotaItmes[3].m_nState == 0) {
-                    m_Client.m_nPlayerBase.m_lMotaItmes[3].m_nState = 1;
+                if (m_Client.m_nPlayerBase.m_lMotoItems[3].m_nState == 0) {
+                    m_Client.m_nPlayerBase.m_lMotoItems[3].m_nState = 1;
                 }
             }
             else {
@@ -878,7 +878,7 @@ public class UIPublicWin : MonoBehaviour
         }
         else
         {
-            GiftTemplate giftTemplate = m_Client.m_GiftEemplateManger.GetTemplateOfSdkID(sdkId);
+            GiftTemplate giftTemplate = m_Client.m_GiftTemplateManager.GetTemplateOfSdkID(sdkId);
             if (giftTemplate != null)
             {
                 GetGift(giftTemplate);
@@ -952,7 +952,7 @@ public class UIPublicWin : MonoBehaviour
     private int m_nGiftId;
     public void Main_ShowGiftBt_Event(GameObject obj, int index) {
         SoundManger.playOneShot(Comm.SOUND_BTN, 0.5f);
-        m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGiftId);
+        m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nGiftId);
         ShowGiftInfo();
         m_nGiftId = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
     }
@@ -965,7 +965,7 @@ public class UIPublicWin : MonoBehaviour
     }
 
     private void IsShowMoto4Gift() {
-        if (m_Client.m_nPlayerBase.m_lMotaItmes[3].m_nState != 0) {
+        if (m_Client.m_nPlayerBase.m_lMotoItems[3].m_nState != 0) {
             m_nGiftObjList[2].gameObject.SetActive(false);
             m_nGiftObjList[3].localPosition = new Vector3(92, -29, 0);
             m_nGiftObjList[4].localPosition = new Vector3(232, -29, 0);

@@ -62,7 +62,7 @@ public class UiMapWin : MonoBehaviour {
 	private void Map_GiftBt_Event(GameObject obj, int index){
 		SoundManger.playOneShot(Comm.SOUND_BTN, 0.5f);
 		m_Client.m_PublicWin.m_nGiftType = 18;
-		m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(m_nGiftID);
+		m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(m_nGiftID);
 		m_Client.m_PublicWin.ShowGiftInfo();
 	}
 

@@ -11,7 +11,7 @@ public class PlayerBase
 
     public int m_nCurrentMotoIndex;                 //当前使用摩托车
     public int m_nChangerMapIndex;                  //当前选择地图
-    public List<MotoItem> m_lMotaItmes = new List<MotoItem>(); //摩托车列表
+    public List<MotoItem> m_lMotoItems = new List<MotoItem>(); //摩托车列表
     public List<LevelItem> m_lLevelItems = new List<LevelItem>(); //关卡列表
 
     public int[] m_nItemsCount;                     //道具数量
@@ -23,7 +23,7 @@ public class PlayerBase
     public int m_nBuyNewGift;                       //是否购买过新品礼包
     public int[] m_nGetGiftLevel;                   //每30关是否领取礼包
 
-    public int m_nWeaponIndex;                      //当前武器索引
+    public int m_nWeaponID;                      //当前武器索引
     public int[] m_WeaponIsBuy;                     //武器购买
     public int IsTutorial;                          //是否是第一次玩
     public int IsTutorialUpdate;                    //是否是升级教学
@@ -38,7 +38,7 @@ public class PlayerBase
         ReadGiftLevelInfo();
 
         ReadWeaponIsBuy();
-        m_nWeaponIndex = PlayerPrefs.GetInt("moto_weapon_index", 19);
+        m_nWeaponID = PlayerPrefs.GetInt("moto_weapon_index", 19);
         IsTutorial = PlayerPrefs.GetInt("moto_tutroial_index", 0);
         IsTutorialUpdate = PlayerPrefs.GetInt("moto_tutroialupdate_index", 0);
         TutorialIndex = PlayerPrefs.GetInt("moto_tutroial", 30);
@@ -55,7 +55,7 @@ public class PlayerBase
             item.m_nLevel = 1;
             item.m_nExperience = 0;
             item.InitTemplate();
-            m_lMotaItmes.Add(item);
+            m_lMotoItems.Add(item);
 
             item = new MotoItem();
             item.m_nID = 2;
@@ -63,7 +63,7 @@ public class PlayerBase
             item.m_nLevel = 1;
             item.m_nExperience = 0;
             item.InitTemplate();
-            m_lMotaItmes.Add(item);
+            m_lMotoItems.Add(item);
 
             item = new MotoItem();
             item.m_nID = 3;
@@ -71,7 +71,7 @@ public class PlayerBase
             item.m_nLevel = 1;
             item.m_nExperience = 0;
             item.InitTemplate();
-            m_lMotaItmes.Add(item);
+            m_lMotoItems.Add(item);
 
             item = new MotoItem();
             item.m_nID = 4;
@@ -79,7 +79,7 @@ public class PlayerBase
             item.m_nLevel = 1;
             item.m_nExperience = 0;
             item.InitTemplate();
-            m_lMotaItmes.Add(item);
+            m_lMotoItems.Add(item);
 
             m_nCurrentMotoIndex = 0;
 
@@ -109,7 +109,7 @@ public class PlayerBase
                 string[] data = PlayerPrefs.GetString("moto_item_" + i).Split(',');
                 item.Set(data);
                 item.InitTemplate();
-                m_lMotaItmes.Add(item);
+                m_lMotoItems.Add(item);
                 if (item.m_nState == 2)
                 {
                     m_nCurrentMotoIndex = i;
@@ -148,7 +148,7 @@ public class PlayerBase
     }
     public void SetWeaponEquip(int value)
     {
-        m_nWeaponIndex = value;
+        m_nWeaponID = value;
         PlayerPrefs.SetInt("moto_weapon_index", value);
     }
     public void SetWeaponIsBuy(int value, int index)
@@ -250,10 +250,10 @@ public class PlayerBase
     //保存摩托车
     public void SaveMotoItem()
     {
-        PlayerPrefs.SetInt("moto_item_count", m_lMotaItmes.Count);
-        for (int i = 0; i < m_lMotaItmes.Count; i++)
+        PlayerPrefs.SetInt("moto_item_count", m_lMotoItems.Count);
+        for (int i = 0; i < m_lMotoItems.Count; i++)
         {
-            PlayerPrefs.SetString("moto_item_" + i, m_lMotaItmes[i].ToString());
+            PlayerPrefs.SetString("moto_item_" + i, m_lMotoItems[i].ToString());
         }
     }
 
@@ -295,7 +295,7 @@ public class PlayerBase
     //获取当前摩托车 属性
     public MotoTemplate GetCurrentTemplate()
     {
-        return m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate;
+        return m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate;
     }
 
     //保存时间
@@ -382,26 +382,26 @@ public class PlayerBase
     // 设置摩托车等级
     public void SetMoteLevel(int nExp)
     {
-        int temp = m_lMotaItmes[m_nCurrentMotoIndex].m_nLevel;
-        if ((temp - 1) >= m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length)
+        int temp = m_lMotoItems[m_nCurrentMotoIndex].m_nLevel;
+        if ((temp - 1) >= m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length)
         {
             return;
         }
         //得到当前经验
-        int Exp = m_lMotaItmes[m_nCurrentMotoIndex].m_nExperience;
+        int Exp = m_lMotoItems[m_nCurrentMotoIndex].m_nExperience;
         //得到当前等级升级经验
-        int En_Exp = m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update[temp - 1];
+        int En_Exp = m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update[temp - 1];
         if (Exp + nExp >= En_Exp)
         {
-            m_lMotaItmes[m_nCurrentMotoIndex].m_nLevel += 1;
-            m_lMotaItmes[m_nCurrentMotoIndex].m_nExperience = Exp + nExp - En_Exp;
+            m_lMotoItems[m_nCurrentMotoIndex].m_nLevel += 1;
+            m_lMotoItems[m_nCurrentMotoIndex].m_nExperience = Exp + nExp - En_Exp;
         }
         else
         {
-            m_lMotaItmes[m_nCurrentMotoIndex].m_nExperience = Exp + nExp;
+            m_lMotoItems[m_nCurrentMotoIndex].m_nExperience = Exp + nExp;
         }
 
-        PlayerPrefs.SetString("moto_item_" + m_nCurrentMotoIndex, m_lMotaItmes[m_nCurrentMotoIndex].ToString());
+        PlayerPrefs.SetString("moto_item_" + m_nCurrentMotoIndex, m_lMotoItems[m_nCurrentMotoIndex].ToString());
     }
 
 }

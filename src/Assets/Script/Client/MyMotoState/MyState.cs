@@ -137,7 +137,7 @@ namespace MyMotoState
      */
     public class Walk : State<MyMoto>
     {
-        private float yVelocity;
+        private float m_nVelocity;
 		public Walk(MyMoto owner)
         {
             m_pOwner = owner;
@@ -151,7 +151,7 @@ namespace MyMotoState
 
 			m_nTime = 0.0f;
 			m_nTimeMax = 0.006f;
-			yVelocity = 0;
+			m_nVelocity = 0;
 			
 			if(m_pOwner.m_SubObj.transform.localEulerAngles.z != 0.0f)
 			{
@@ -184,7 +184,7 @@ namespace MyMotoState
                 	}
                 	else
                 	{
-                		float temp = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.eulerAngles.z, 0 , ref yVelocity, 0.1f);
+                		float temp = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.eulerAngles.z, 0 , ref m_nVelocity, 0.1f);
 						m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, temp);
                 	}
                 }
@@ -315,7 +315,7 @@ namespace MyMotoState
     public class LineWalk : State<MyMoto>
     {
         private float yVelocity;
-        private float tart;
+        private float m_nTargetX;
         private float m_nSmooth = 0.1f;
         public LineWalk(MyMoto owner)
         {
@@ -344,12 +344,12 @@ namespace MyMotoState
 				{
 					if(abs_temp > 0)
 					{
-						tart = temp - abs_temp;
+						m_nTargetX = temp - abs_temp;
 						Debug.Log("fuck4");
 					}
 					else
 					{
-						tart = temp - (3 + abs_temp);
+						m_nTargetX = temp - (3 + abs_temp);
 						Debug.Log("fuck3");
 					}
 				}
@@ -357,31 +357,31 @@ namespace MyMotoState
 				{
 					if(abs_temp > 0)
 					{
-						tart = temp + (3 - abs_temp);
+						m_nTargetX = temp + (3 - abs_temp);
 						Debug.Log("fuck2");
 					}
 					else
 					{
-						tart = temp - abs_temp;
+						m_nTargetX = temp - abs_temp;
 						Debug.Log("fuck1");
 					}
 				}
-				tart += m_pOwner.m_MotoStarPos.x;
+				m_nTargetX += m_pOwner.m_MotoStarPos.x;
 			}
 			else
 			{
-				tart = m_pOwner.m_Obj.transform.localPosition.x;
+				m_nTargetX = m_pOwner.m_Obj.transform.localPosition.x;
 			}
 			
-			if(tart > 6f + m_pOwner.m_MotoStarPos.x)
+			if(m_nTargetX > 6f + m_pOwner.m_MotoStarPos.x)
 			{
-				tart = 6f + m_pOwner.m_MotoStarPos.x;
+				m_nTargetX = 6f + m_pOwner.m_MotoStarPos.x;
 			}
-			else if(tart < -6f + m_pOwner.m_MotoStarPos.x)
+			else if(m_nTargetX < -6f + m_pOwner.m_MotoStarPos.x)
 			{
-				tart = -6f +  m_pOwner.m_MotoStarPos.x;
+				m_nTargetX = -6f +  m_pOwner.m_MotoStarPos.x;
 			}
-			Debug.LogWarning(tart);
+			Debug.LogWarning(m_nTargetX);
         }
 
         public override void Execute(float nTime)
@@ -404,9 +404,9 @@ namespace MyMotoState
 			m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, angle, 0);
             
             //      3.控制位置
-            if(Mathf.Abs(m_pOwner.m_Obj.transform.localPosition.x - tart) <= 0.3f)
+            if(Mathf.Abs(m_pOwner.m_Obj.transform.localPosition.x - m_nTargetX) <= 0.3f)
             {
-            	m_pOwner.m_Obj.transform.localPosition = new Vector3(tart, m_pOwner.m_Obj.transform.localPosition.y, 
+            	m_pOwner.m_Obj.transform.localPosition = new Vector3(m_nTargetX, m_pOwner.m_Obj.transform.localPosition.y, 
             		m_pOwner.m_Obj.transform.localPosition.z);
             	
             	m_pOwner.m_nLastDir = 3;

@@ -70,16 +70,16 @@ void Start ()
 		//---------------------------------------------------------显示摩托车模型
 		m_nCurrentMotoIndex = m_Client.m_nPlayerBase.m_nCurrentMotoIndex;
 		
-		ShowMoto(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex]);
+		ShowMoto(m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex]);
 		
-		int level = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nLevel-1;
+		int level = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nLevel-1;
 		
 
 		//---------------------------------------------------------显示属性值
 		// 显示消费
-		if(level < m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nGold_Update.Length)
+		if(level < m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nGold_Update.Length)
 		{
-			LabCostValue.text 	= m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nGold_Update[level].ToString();
+			LabCostValue.text 	= m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nGold_Update[level].ToString();
 		}
 		else
 		{
@@ -88,13 +88,13 @@ void Start ()
 		
 		
 		// 显示测试用数值
-		float value = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nSpeed[level];
+		float value = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nSpeed[level];
 		
 		SliSpeedProgress.value = value/100f;
 
 		LabSpeedValue.text	= (value * 2 + level * 8).ToString();
 		
-		value =  m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nHp[level];
+		value =  m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nHp[level];
 		
 		SliLiftProgress.value =  value/660f;
 		
@@ -102,10 +102,10 @@ void Start ()
 		
 		float uiTotal = 0.0f;
 		
-		if(level < m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length)
+		if(level < m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length)
 		{
-			value = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nExperience;
-			uiTotal = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update[level];
+			value = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nExperience;
+			uiTotal = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update[level];
 			
 			SliExpProgress.value = value/uiTotal;
 			
@@ -119,13 +119,13 @@ void Start ()
 		}
 		
 
-		value = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nLevel;
+		value = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nLevel;
 
-		uiTotal = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length+1;
+		uiTotal = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length+1;
 
 		LabLevelValue.text	= value + "/" + uiTotal;
 		
-		if(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nLevel <= m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length)
+		if(m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nLevel <= m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length)
 		{
 			BtnLevelUpObj.GetComponentInChildren<UILabel>().text = "升  级";
 		}
@@ -158,7 +158,7 @@ void Start ()
 		}
 		else if(motoItem.m_nState == 1)
 		{
-			m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
+			m_Client.m_nPlayerBase.m_lMotoItems[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nState = 1;
 			m_Client.m_nPlayerBase.m_nCurrentMotoIndex = m_nCurrentMotoIndex;
 			motoItem.m_nState = 2;
 		}
@@ -177,25 +177,25 @@ void Start ()
 	public void UpdateEvent()
 	{
 		SoundManger.playOneShot(Comm.SOUND_BTN, 0.5f);  
-		if(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nLevel < m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nHp.Length)
+		if(m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nLevel < m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nHp.Length)
 		{
-			if(m_Client.m_nPlayerBase.m_nGold >= m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nGold_Update[m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nLevel - 1] )
+			if(m_Client.m_nPlayerBase.m_nGold >= m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nGold_Update[m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nLevel - 1] )
 			{
-				m_Client.m_nPlayerBase.UseGold(-m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nGold_Update[m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nLevel - 1]);
+				m_Client.m_nPlayerBase.UseGold(-m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nGold_Update[m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nLevel - 1]);
 
 				m_Client.m_nPlayerBase.SaveCurrency();
 				m_Client.m_PublicWin.ShowCurrency();
 				
-				m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nLevel++;
+				m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nLevel++;
 				
 				// 数据刷新
-				int level = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nLevel - 1;
+				int level = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nLevel - 1;
 
 				//---------------------------------------------------------显示属性值
 				// 显示消费
-				if(level < m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nGold_Update.Length)
+				if(level < m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nGold_Update.Length)
 				{
-					LabCostValue.text 	= m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nGold_Update[level].ToString();
+					LabCostValue.text 	= m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nGold_Update[level].ToString();
 				}
 				else
 				{
@@ -204,13 +204,13 @@ void Start ()
 				
 				
 				// 显示测试用数值
-				float value = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nSpeed[level];
+				float value = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nSpeed[level];
 				
 				SliSpeedProgress.value = value/100f;
 
 				LabSpeedValue.text	= (value * 2 + level * 8).ToString();
 				
-				value =  m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nHp[level];
+				value =  m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nHp[level];
 				
 				
 				SliLiftProgress.value =  value/660f;
@@ -221,10 +221,10 @@ void Start ()
 				
 				float uiTotal = 0.0f;
 				
-				if(level < m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length)
+				if(level < m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length)
 				{
-					value = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nExperience;
-					uiTotal = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update[level];
+					value = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nExperience;
+					uiTotal = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update[level];
 					
 					SliExpProgress.value = value/uiTotal;
 					
@@ -238,9 +238,9 @@ void Start ()
 				}
 				
 
-				value = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nLevel;
+				value = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nLevel;
 
-				uiTotal = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length+1;
+				uiTotal = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length+1;
 
 				LabLevelValue.text	= value + "/" + uiTotal;
 			}
@@ -251,7 +251,7 @@ void Start ()
 			}
 			
 		}
-		if(m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nLevel - 1 >= m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length)
+		if(m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nLevel - 1 >= m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length)
 		{
 			BtnLevelUpObj.GetComponentInChildren<UILabel>().text = "满  级";
 		}
@@ -288,20 +288,20 @@ void Start ()
 	public void Main_StartBt_Event(GameObject obj, int index)
 	{	
 		SoundManger.playOneShot(Comm.SOUND_BTN, 0.5f);    
-		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotaItmes[m_nCurrentMotoIndex];
+		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotoItems[m_nCurrentMotoIndex];
 
 		// 判断选择车，不合法，弹出礼包选车
     	if (motoItem.m_nState == 0) // 不合法
 		{
 			if(m_nCurrentMotoIndex == 2)  // 弹出优惠礼包
 			{
-				m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(15);
+				m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(15);
 				m_Client.m_PublicWin.ShowGiftInfo();
 			}
 			else
 			{
 				//弹出超值礼包
-				m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(14);
+				m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(14);
 			}
 			m_Client.m_PublicWin.ShowGiftInfo();			
 		}
@@ -337,7 +337,7 @@ void Start ()
 				nIndex = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
 			}
 			
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate(nIndex);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(nIndex);
 			m_Client.m_PublicWin.ShowGiftInfo();
 		}
 	}

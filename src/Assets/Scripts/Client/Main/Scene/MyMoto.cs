@@ -818,7 +818,7 @@ public class MyMoto
         }
         #endregion
 
-        m_nWeaponID = m_Client.m_nPlayerBase.m_nWeaponIndex;
+        m_nWeaponID = m_Client.m_nPlayerBase.m_nWeaponID;
 
         // 新版近战武器挂接点调整
         AttachWeapon(m_nWeaponID);
@@ -919,7 +919,7 @@ public class MyMoto
         m_MotoPlayerPosition = m_MotoPlayer.transform.localPosition;
 
         //基础属性加载
-        int nLevel = m_Client.m_nPlayerBase.m_lMotaItmes[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nLevel;
+        int nLevel = m_Client.m_nPlayerBase.m_lMotoItems[m_Client.m_nPlayerBase.m_nCurrentMotoIndex].m_nLevel;
         m_nHpMax = m_nHp = m_Template.m_nHp[nLevel - 1];
         m_nSpeed = m_Template.m_nSpeed[nLevel - 1];
 

@@ -78,7 +78,7 @@ public class UIRevive : MonoBehaviour {
             else
             {
                 m_Client.m_PublicWin.m_nGiftType = 15;
-                m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate( 12 );
+                m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate( 12 );
                 if( m_Client.m_RunSdk != null )
                 {
                     m_Client.m_RunSdk.Order( m_Client.m_PublicWin.m_nGiftTemplate.m_nSdk_Id );
@@ -96,7 +96,7 @@ public class UIRevive : MonoBehaviour {
             else
             {
                 m_Client.m_PublicWin.m_nGiftType = 16;
-                m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate( 9 );
+                m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate( 9 );
                 if( m_Client.m_RunSdk != null )
                 {
                     m_Client.m_RunSdk.Order( m_Client.m_PublicWin.m_nGiftTemplate.m_nSdk_Id );
@@ -114,7 +114,7 @@ public class UIRevive : MonoBehaviour {
             else
             {
                 m_Client.m_PublicWin.m_nGiftType = 17;
-                m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftEemplateManger.GetTemplate( 12 );
+                m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate( 12 );
                 if( m_Client.m_RunSdk != null )
                 {
                     m_Client.m_RunSdk.Order( m_Client.m_PublicWin.m_nGiftTemplate.m_nSdk_Id );

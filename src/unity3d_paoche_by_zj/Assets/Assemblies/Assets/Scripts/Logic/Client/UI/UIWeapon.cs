@@ -41,7 +41,7 @@ public class UIWeapon : MonoBehaviour {
         for( int i = 0; i < SelectObj.Length; i++ )
         {
             SelectObj[i] = m_Win.transform.Find( string.Format( "List/ItemList/Grid/{0}/SelectBg", i ) ).gameObject;
-            SelectObj[i].SetActive( m_Client.m_nPlayerBase.m_nWeaponIndex == m_weaponIDs[i] );
+            SelectObj[i].SetActive( m_Client.m_nPlayerBase.m_nWeaponID == m_weaponIDs[i] );
             FlagObj[i] = m_Win.transform.Find(string.Format("List/ItemList/Grid/{0}/flag",i)).gameObject;
             if (i == 0)
             {
@@ -49,7 +49,7 @@ public class UIWeapon : MonoBehaviour {
             }
             else
             {
-                FlagObj[i].SetActive(m_Client.m_nPlayerBase.m_nWeaponIndex == m_weaponIDs[i]);
+                FlagObj[i].SetActive(m_Client.m_nPlayerBase.m_nWeaponID == m_weaponIDs[i]);
             }
         }
         for( int i = 0; i < EquipObjs.Length; i++ )
