@@ -311,7 +311,7 @@ public class Item{
 			}
 			break;
 		case 16:
-			if (nIndex <= 8 && m_Scene.m_Template.m_nType == 1) {
+			if (nIndex <= 8 && m_Scene.m_Template.m_nType == (int)SceneState.TYPE.MATCH) {
 				bool bFlag = false;
 				for(int i=0; i<m_Scene.m_MotoEndRank.Length; i++){
 					if(m_Scene.m_MotoEndRank[i] == nIndex){

@@ -31,7 +31,7 @@ public class FrameworkTests
 	{
 		GameWorld w = new GameWorld();
 		RoadTemplateManager roads = w.Client.m_RoadTemplateManager;
-		Assert.Equal(4, roads.m_List[0].m_nType);
+		Assert.Equal((int)SceneState.TYPE.GUILD, roads.m_List[0].m_nType);
 		Assert.Equal(new[] { 4, 1, 2, 3 }, roads.m_List.ConvertAll(r => r.m_nType).ToArray());
 		Assert.NotEmpty(roads.GetTemplate(2).m_strDrama);
 		Assert.Null(roads.GetTemplate(99));

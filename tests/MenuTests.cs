@@ -297,12 +297,12 @@ public class MenuTests
 		w.Tap("UIPublicPanel/GiftInfo7/Info/Buy");
 		w.Step();
 		Assert.Equal("支付失败", w.Text("PromptWin/text"));
-		Assert.Equal(0, w.Player.m_nItemsCount[3]);
+		Assert.Equal(0, w.Player.m_nItemsCount[(int)ITEM.NITROUGEN]);
 
 		w.Tap("MapPanel/gift");
 		w.Client.m_RunSdk.OrderBack("1,13");
 		Assert.Equal("支付成功", w.Text("PromptWin/text"));
-		Assert.Equal(2, w.Player.m_nItemsCount[3]);
+		Assert.Equal(2, w.Player.m_nItemsCount[(int)ITEM.NITROUGEN]);
 		Assert.Equal(0, w.Client.m_PublicWin.m_nGiftType);
 	}
 

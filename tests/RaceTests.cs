@@ -192,7 +192,7 @@ public class RaceTests
 	{
 		GameWorld w = RaceTrack.World();
 		Scene s = RaceTrack.StartTutorial(w);
-		Assert.Equal(4, s.m_Template.m_nType);
+		Assert.Equal((int)SceneState.TYPE.GUILD, s.m_Template.m_nType);
 		Assert.False(w.Active(HUD + "Interrupt"));
 		int nGold = w.Player.m_nGold;
 
@@ -345,7 +345,7 @@ public class RaceTests
 	{
 		GameWorld w;
 		Scene s = Racing(nIndex, out w);
-		s.m_MotoGetItems[1] = 3;
+		s.m_MotoGetItems[(int)Comm.ITEM.GOLD] = 3;
 		s.m_nRank = nFinish;
 		s.m_nKill_Num = nKills;
 		if (fTime > 0f) s.m_fCurrenTime = fTime;

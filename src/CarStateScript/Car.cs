@@ -186,7 +186,7 @@ public class Car
   public void Ground()
   {
     collectPos.Set(m_Obj.transform.position.x, m_Obj.transform.position.y+ 16, m_Obj.transform.position.z);
-    if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100, 256)) {
+    if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100, (int)WindowLayer.Ground)) {
       m_nHeight = m_Hit.point.y - 0.73f;
     } else {
       m_nHeight = -10;

@@ -347,25 +347,25 @@ public class Client : MonoBehaviour
     minObj.transform.Find("Tips").GetComponent<UILabel>().text = strTips;
     string strName = string.Empty;
     string strContent = string.Empty;
-    if (mode == 1)
+    if (mode == (int)SceneState.TYPE.MATCH)
     {
 			strName = "经典竞速";
 			strContent = "以最快速度甩开对手到达终点！";
       minObj.transform.Find("targetTxt").gameObject.SetActive(true);
     } 
-		else if (mode == 2)
+		else if (mode == (int)SceneState.TYPE.BATTLE)
 		{
 			strName = "生存模式";
 			strContent = "比赛结束前击败足够多的对手！";
       minObj.transform.Find("targetTxt").gameObject.SetActive(true);
 		}
-		else if (mode == 3)
+		else if (mode == (int)SceneState.TYPE.RACE)
 		{
 			strName = "障碍模式";
 			strContent = "以最短的时间躲避赛道上的所有障碍到达终点！";
       minObj.transform.Find("targetTxt").gameObject.SetActive(true);
 		}    
-    else if(mode == 4)
+    else if(mode == (int)SceneState.TYPE.GUILD)
     {
       strName = "新手教程";
       strContent = string.Empty;

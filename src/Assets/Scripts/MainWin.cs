@@ -145,36 +145,36 @@ public class MainWin : MonoBehaviour {
 		if (Client.GetInstance().m_nPlayerBase.IsTutorialUpdate == 0)
 		{
 			m_PorpertyObj.transform.Find("hand").gameObject.SetActive(false);
-			if (Client.GetInstance().m_Tutorial.m_StepCount == 30)
+			if (Client.GetInstance().m_Tutorial.m_StepCount == UITutorial.TUTORIAL_BUYMOTO_EVENT)
 			{
 				Client.GetInstance().m_Tutorial.InitMain();
-				Client.GetInstance().m_Tutorial.RegistListen(30, m_LockBtn);
-				Client.GetInstance().m_Tutorial.RegistListen(31, m_WeaponObj);
-				Client.GetInstance().m_Tutorial.RegistListen(33, Client.GetInstance().m_PublicWin.m_ReturnBtn);
+				Client.GetInstance().m_Tutorial.RegistListen(UITutorial.TUTORIAL_BUYMOTO_EVENT, m_LockBtn);
+				Client.GetInstance().m_Tutorial.RegistListen(UITutorial.TUTORIAL_GOTOWEAPON_EVENT, m_WeaponObj);
+				Client.GetInstance().m_Tutorial.RegistListen(UITutorial.TUTORIAL_BACKMAIN_EVENT, Client.GetInstance().m_PublicWin.m_ReturnBtn);
 			}
-			else if (Client.GetInstance().m_Tutorial.m_StepCount == 7)
+			else if (Client.GetInstance().m_Tutorial.m_StepCount == UITutorial.TUTORIAL_ENDGAMING_EVENT)
 			{
-				PlayerPrefs.SetInt("moto_tutroial", 7);
+				PlayerPrefs.SetInt("moto_tutroial", UITutorial.TUTORIAL_ENDGAMING_EVENT);
 				PlayerPrefs.SetInt("moto_tutroial_pos", 8);
 				Client.GetInstance().m_Tutorial.InitMain();
-				Client.GetInstance().m_Tutorial.m_StepCount = 36;
-				Client.GetInstance().m_Tutorial.RegistListen(36, m_PorpertyObj);
+				Client.GetInstance().m_Tutorial.m_StepCount = UITutorial.TUTORIAL_GOTOUPDATE_EVENT;
+				Client.GetInstance().m_Tutorial.RegistListen(UITutorial.TUTORIAL_GOTOUPDATE_EVENT, m_PorpertyObj);
 				Client.GetInstance().m_Tutorial.BtnBgObj.GetComponent<UIGameEvent>().onClick = null;
-				Client.GetInstance().m_Tutorial.SetMainTutorial(36);
+				Client.GetInstance().m_Tutorial.SetMainTutorial(UITutorial.TUTORIAL_GOTOUPDATE_EVENT);
 			}
-            else if (Client.GetInstance().m_Tutorial.m_StepCount == 31)
+            else if (Client.GetInstance().m_Tutorial.m_StepCount == UITutorial.TUTORIAL_GOTOWEAPON_EVENT)
             {
 				Client.GetInstance().m_Tutorial.InitMain();
-				Client.GetInstance().m_Tutorial.RegistListen(31, m_WeaponObj);
-				Client.GetInstance().m_Tutorial.RegistListen(33, Client.GetInstance().m_PublicWin.m_ReturnBtn);
-				Client.GetInstance().m_Tutorial.SetMainTutorial(31);
+				Client.GetInstance().m_Tutorial.RegistListen(UITutorial.TUTORIAL_GOTOWEAPON_EVENT, m_WeaponObj);
+				Client.GetInstance().m_Tutorial.RegistListen(UITutorial.TUTORIAL_BACKMAIN_EVENT, Client.GetInstance().m_PublicWin.m_ReturnBtn);
+				Client.GetInstance().m_Tutorial.SetMainTutorial(UITutorial.TUTORIAL_GOTOWEAPON_EVENT);
 
 			}
-			else if (Client.GetInstance().m_Tutorial.m_StepCount == 34)
+			else if (Client.GetInstance().m_Tutorial.m_StepCount == UITutorial.TUTORIAL_GOTOGAME_EVENT)
 			{
 				Client.GetInstance().m_Tutorial.InitMain();
-				Client.GetInstance().m_Tutorial.RegistListen(34, m_StarBtn); 
-				Client.GetInstance().m_Tutorial.SetMainTutorial(34);
+				Client.GetInstance().m_Tutorial.RegistListen(UITutorial.TUTORIAL_GOTOGAME_EVENT, m_StarBtn); 
+				Client.GetInstance().m_Tutorial.SetMainTutorial(UITutorial.TUTORIAL_GOTOGAME_EVENT);
             }
 
 		}
@@ -279,7 +279,7 @@ public class MainWin : MonoBehaviour {
 		
 		if (Client.GetInstance().m_nPlayerBase.IsTutorial == 0)
 		{
-			m_Client.SetLoadingWindow(2, "新手教程", 4);
+			m_Client.SetLoadingWindow(2, "新手教程", (int)SceneState.TYPE.GUILD);
 			m_Client.ShowBattleWindow();
             m_Client.m_PublicWin.ShowPublic(false);
 		}
@@ -324,7 +324,7 @@ public class MainWin : MonoBehaviour {
 			//判断钻石是否足够
 			if(m_Client.m_nPlayerBase.m_nGold >= motoItem.m_nTemplate.m_nDiamond_Price)
 			{
-				PlayerPrefs.SetInt("moto_tutroial", 31);
+				PlayerPrefs.SetInt("moto_tutroial", UITutorial.TUTORIAL_GOTOWEAPON_EVENT);
 				PlayerPrefs.SetInt("moto_tutroial_pos", 1);
 
 				BuyMotoUpdate();

@@ -142,7 +142,7 @@ public class Scene
 				m_AiMotoDeathList[i].Update(nTime);
 			}
 
-			if (m_eStatus == SceneState.STATUS.RACE && m_Template.m_nType == 2)
+			if (m_eStatus == SceneState.STATUS.RACE && m_Template.m_nType == (int)SceneState.TYPE.BATTLE)
 			{
 				m_ThreePosTime += nTime;
 				if (m_ThreePosTime >= 1)                                            //受第三计时结束
@@ -415,7 +415,7 @@ public class Scene
 		if(m_eStatus == SceneState.STATUS.CREATE || m_eStatus == SceneState.STATUS.END)
 			return 0;
 
-		if (m_Template.m_nType == 1)
+		if (m_Template.m_nType == (int)SceneState.TYPE.MATCH)
 		{
 			m_MotoRankList.Clear();
 	
@@ -734,7 +734,7 @@ public class Scene
 		{
 			this.GameMissile = 0;
 			//用负数减
-			m_Client.m_nPlayerBase.m_nItemsCount[0] += value;
+			m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.ITEM.MISSILE] += value;
 			m_Client.m_nPlayerBase.SaveItemCount();
 		}
 		
@@ -750,13 +750,13 @@ public class Scene
 			if (this.m_nGameNitrogen < 0)
 			{
 				this.m_nGameNitrogen = 0;
-				m_Client.m_nPlayerBase.m_nItemsCount[3] += value;
+				m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.ITEM.NITROUGEN] += value;
 				m_Client.m_nPlayerBase.SaveItemCount();
 			}
 		}
 		else
 		{
-			m_Client.m_nPlayerBase.m_nItemsCount[3] += value;
+			m_Client.m_nPlayerBase.m_nItemsCount[(int)Comm.ITEM.NITROUGEN] += value;
 			m_Client.m_nPlayerBase.SaveItemCount();
 		}
 		

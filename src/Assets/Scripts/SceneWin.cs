@@ -151,7 +151,7 @@ public class SceneWin : MonoBehaviour
 		m_MissleDisable		= m_Win.transform.Find("BattleWin").Find("MissleDisable").gameObject;
 		m_TargetBar			= m_Win.transform.Find("BattleWin").Find("target").gameObject;
 
-		if ( Client.GetInstance().m_nPlayerBase.IsTutorial == 0 && Client.GetInstance().m_SceneWin.m_nLevelItem.m_nTemplate.m_nType == 4 )
+		if ( Client.GetInstance().m_nPlayerBase.IsTutorial == 0 && Client.GetInstance().m_SceneWin.m_nLevelItem.m_nTemplate.m_nType == (int)SceneState.TYPE.GUILD )
 		{
 			m_ControlSprite.gameObject.SetActive(false);
 

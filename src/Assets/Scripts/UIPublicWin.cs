@@ -558,9 +558,9 @@ public class UIPublicWin : MonoBehaviour
             if (m_nGiftType == 1) {
                 m_Client.m_nPlayerBase.m_nGetFreeGift = 1;
                 m_Client.m_nPlayerBase.SaveGiftInfo();
-                if (Client.GetInstance().m_nPlayerBase.IsTutorialUpdate == 0 && Client.GetInstance().m_Tutorial.m_StepCount == 30) //教程
+                if (Client.GetInstance().m_nPlayerBase.IsTutorialUpdate == 0 && Client.GetInstance().m_Tutorial.m_StepCount == UITutorial.TUTORIAL_BUYMOTO_EVENT) //教程
                 {
-                    Client.GetInstance().m_Tutorial.SetMainTutorial(30);
+                    Client.GetInstance().m_Tutorial.SetMainTutorial(UITutorial.TUTORIAL_BUYMOTO_EVENT);
                 }
             }
             else if (m_nGiftType == 4) {

@@ -73,7 +73,7 @@ namespace ItemState
 			Vector3 vec = targetPos - m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.position;
 			if(vec.sqrMagnitude > 16*16 && vec.sqrMagnitude < 4000)
 			{
-				float atan = Mathf.Acos(Vector3.Dot(vec.normalized ,m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.forward)) * 57.29578f;//转成角度
+				float atan = Mathf.Acos(Vector3.Dot(vec.normalized ,m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.forward)) * Mathf.Rad2Deg;//转成角度
 				if(atan < 20)
 				{
 					isTarget = true;

@@ -219,7 +219,7 @@ public class AiMoto
 	public void Ground ()
 	{
 		collectPos.Set (m_Obj.transform.position.x, m_Obj.transform.position.y + 16, m_Obj.transform.position.z);
-		if (Physics.Raycast (collectPos, Vector3.down, out m_Hit, 100, 1 << 8)) {
+		if (Physics.Raycast (collectPos, Vector3.down, out m_Hit, 100, (int)WindowLayer.Ground)) {
 			m_nHeight = m_Hit.point.y - 0.73f;
 		} else {
 			m_nHeight = -10;
@@ -367,7 +367,7 @@ public class AiMoto
 				collectPos.Set (mVec3.x, mVec3.y + 1.6f, mVec3.z);
 			
 				// 重新计算高度
-				if (Physics.Raycast (collectPos, Vector3.down, out m_Hit, 100, 1 << 8)) {
+				if (Physics.Raycast (collectPos, Vector3.down, out m_Hit, 100, (int)WindowLayer.Ground)) {
 					m_SubObj.transform.position = new Vector3 (m_Obj.transform.position.x,
 						m_Hit.point.y + nHeight, 
 						m_Obj.transform.position.z);

@@ -95,7 +95,7 @@ namespace MyMotoSecondState
 
 
                     //---[追踪判定]------------------------------
-                    if(m_pOwner.m_Win.m_Scene.m_Template.m_nType == 2)
+                    if(m_pOwner.m_Win.m_Scene.m_Template.m_nType == (int)SceneState.TYPE.BATTLE)
                     {
                         AiMotoDeath pAiMotoDeath = m_pOwner.CheckLeftRear();
                         if(pAiMotoDeath != null && m_pOwner.GetThreePos(0) == 0)

@@ -94,7 +94,7 @@ namespace SceneState
             }
             else if (m_nTick == 4)
             {
-                if (m_pOwner.m_Template.m_nType == 1)
+                if (m_pOwner.m_Template.m_nType == (int)SceneState.TYPE.MATCH)
                 {
                     m_nFrame--;
                     SoundManger.playOneShot(Comm.SOUND_COUNTDOWN, 0.5f);
@@ -120,7 +120,7 @@ namespace SceneState
 
                     m_pOwner.SetCameraType(4, 0);
 
-                    if (m_pOwner.m_Template.m_nType == 1)
+                    if (m_pOwner.m_Template.m_nType == (int)SceneState.TYPE.MATCH)
                     {
                         m_nFrame--;
                         SoundManger.playOneShot(Comm.SOUND_COUNTDOWN, 0.5f);
@@ -143,7 +143,7 @@ namespace SceneState
 
                     m_pOwner.SetCameraType(5, 0);
 
-                    if (m_pOwner.m_Template.m_nType == 1)
+                    if (m_pOwner.m_Template.m_nType == (int)SceneState.TYPE.MATCH)
                     {
                         m_nFrame--;
                         SoundManger.playOneShot(Comm.SOUND_COUNTDOWN, 0.5f);
@@ -174,11 +174,11 @@ namespace SceneState
                 m_pOwner.ChangeToRace();
                 m_pOwner.m_MyMoto.MyMotoUseItem();
 
-                if (m_pOwner.m_nCameraType == 0)
+                if (m_pOwner.m_nCameraType == Scene.CAMERA_TYPE.BUTTON)
                 {
                     m_pOwner.m_MyMoto.ChangeToWalk();
                 }
-                else if (m_pOwner.m_nCameraType == 2)
+                else if (m_pOwner.m_nCameraType == Scene.CAMERA_TYPE.LINE)
                 {
                     m_pOwner.m_MyMoto.ChangeToLineWalk();
                 }

@@ -23,14 +23,14 @@ namespace SceneState
 
             bool bWin = true;
             int nAddCoin = 0;
-            if (m_pOwner.m_Template.m_nType == 1)
+            if (m_pOwner.m_Template.m_nType == (int)SceneState.TYPE.MATCH)
             {
                 if (m_pOwner.m_MyMoto.m_nHp <= 0)
                 {
                     m_pOwner.m_nRank = 4;
                 }
             }
-            else if (m_pOwner.m_Template.m_nType == 3)
+            else if (m_pOwner.m_Template.m_nType == (int)SceneState.TYPE.RACE)
             {
                 if (m_pOwner.m_MyMoto.m_nHp <= 0)
                 {
@@ -49,7 +49,7 @@ namespace SceneState
                     }
                 }
             }
-            else if (m_pOwner.m_Template.m_nType == 2)
+            else if (m_pOwner.m_Template.m_nType == (int)SceneState.TYPE.BATTLE)
             {
                 {
                     if ((m_pOwner.m_nKill_Num < m_pOwner.m_Template.m_nKill_Num[2]) || (m_pOwner.m_MyMoto.m_nHp <= 0))
@@ -73,7 +73,7 @@ namespace SceneState
                     }
                 }
             }
-            else if (m_pOwner.m_Template.m_nType == 4)
+            else if (m_pOwner.m_Template.m_nType == (int)SceneState.TYPE.GUILD)
             {
                 m_pOwner.m_nRank = 1;
             }
@@ -100,7 +100,7 @@ namespace SceneState
             LevelItem mLevelItem = Client.GetInstance().m_SceneWin.m_nLevelItem;
             if (mLevelItem.m_nTime > (int)m_pOwner.m_fCurrenTime || mLevelItem.m_nTime == 0)
             {
-                if (m_pOwner.m_Template.m_nType == 3)
+                if (m_pOwner.m_Template.m_nType == (int)SceneState.TYPE.RACE)
                 {
                     if (m_pOwner.m_MyMoto.m_nHp > 0)
                     {
@@ -168,7 +168,7 @@ namespace SceneState
 
             Client.GetInstance().m_nPlayerBase.SaveMapLevel();
 
-            nAddCoin += m_pOwner.m_MotoGetItems[1];
+            nAddCoin += m_pOwner.m_MotoGetItems[(int)Comm.ITEM.GOLD];
             Client.GetInstance().m_nPlayerBase.UseGold(nAddCoin);
             Client.GetInstance().m_nPlayerBase.SaveCurrency();
             Client.GetInstance().m_PublicWin.ShowCurrency();

@@ -46,7 +46,7 @@ public class GetRoadLenght {
         //判断飞机目标下方地板的索引
         RaycastHit hit;
         float startError = 0, endError = 0;
-        if (Physics.Raycast(vectors[0], Vector3.down, out hit, 100, 1 << 8))
+        if (Physics.Raycast(vectors[0], Vector3.down, out hit, 100, (int)WindowLayer.Ground))
         {
             m_bengin = int.Parse(hit.collider.gameObject.name);
             Debug.DrawRay(hit.collider.gameObject.transform.position, moto.m_Obj.transform.position, Color.green);
@@ -55,7 +55,7 @@ public class GetRoadLenght {
             Debug.Log("误差" + startError);
         }
 
-        if (Physics.Raycast(vectors[vectors.Length - 1], Vector3.down, out hit, 100, 1 << 8))
+        if (Physics.Raycast(vectors[vectors.Length - 1], Vector3.down, out hit, 100, (int)WindowLayer.Ground))
         {
             m_end = int.Parse(hit.collider.gameObject.name) - 1;
             endError = Vector3.Distance(hit.collider.gameObject.transform.position, vectors[vectors.Length - 1]);
@@ -97,7 +97,7 @@ public class GetRoadLenght {
         if (m_sprite.fillAmount >= 0.7f && !m_IsShow)
         {
             m_IsShow = true;
-            if (Client.GetInstance().m_SceneWin.m_Scene.m_Template.m_nType == 1)
+            if (Client.GetInstance().m_SceneWin.m_Scene.m_Template.m_nType == (int)SceneState.TYPE.MATCH)
             {
                 if (Client.GetInstance().m_SceneWin.m_Scene.m_nRank >= 3)
                 {
@@ -105,7 +105,7 @@ public class GetRoadLenght {
                     Client.GetInstance().m_ReviveWin.Init(1);
                 }
             }
-            else if(Client.GetInstance().m_SceneWin.m_Scene.m_Template.m_nType == 2)
+            else if(Client.GetInstance().m_SceneWin.m_Scene.m_Template.m_nType == (int)SceneState.TYPE.BATTLE)
             {
                 if (Client.GetInstance().m_SceneWin.m_Scene.m_nKill_Num < Client.GetInstance().m_SceneWin.m_Scene.m_Template.m_nKill_Num[2])
                 {

@@ -137,8 +137,8 @@ void Start ()
 			// 教程
 		if (Client.GetInstance().m_nPlayerBase.IsTutorialUpdate == 0)
 		{
-			Client.GetInstance().m_Tutorial.RegistListen(37, BtnLevelUpObj);
-			Client.GetInstance().m_Tutorial.SetMainTutorial(37);
+			Client.GetInstance().m_Tutorial.RegistListen(UITutorial.TUTORIAL_UPDATE_EVENT, BtnLevelUpObj);
+			Client.GetInstance().m_Tutorial.SetMainTutorial(UITutorial.TUTORIAL_UPDATE_EVENT);
 		}
 		
 
@@ -313,7 +313,7 @@ void Start ()
 			// 第一次进入游戏，自动选择教程
 			if(Client.GetInstance().m_nPlayerBase.IsTutorial == 0)
 			{
-				m_Client.SetLoadingWindow(2, "新手教程", 4);
+				m_Client.SetLoadingWindow(2, "新手教程", (int)SceneState.TYPE.GUILD);
 				m_Client.ShowBattleWindow();
 				m_Client.m_PublicWin.ShowPublic(false);
 			}

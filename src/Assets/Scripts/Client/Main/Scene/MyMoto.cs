@@ -1640,7 +1640,7 @@ public class MyMoto
     public float Ground(float nX, float nY, float nZ)
     {
         collectPos.Set(nX, nY + 16f, nZ);
-        if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100f, 1 << 8))
+        if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100f, (int)WindowLayer.Ground))
         {
             m_nHeight = m_Hit.point.y;
         }
@@ -1694,7 +1694,7 @@ public class MyMoto
     /// </summary>
     public void Rank(float d)
     {
-        if(m_Client.m_SceneWin.m_Scene.m_Template.m_nType == 3)//血战模式不需要计算
+        if(m_Client.m_SceneWin.m_Scene.m_Template.m_nType == (int)SceneState.TYPE.RACE)//血战模式不需要计算
         {
             return;
         }
@@ -1728,7 +1728,7 @@ public class MyMoto
         Vector3 pre = cur + m_Obj.transform.forward * d;
 
         collectPos.Set(pre.x, cur.y + 1.6f, pre.z);
-        if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100f, 1 << 8)
+        if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100f, (int)WindowLayer.Ground)
             && bIsRank)
         {
             Rank(d);
@@ -1749,7 +1749,7 @@ public class MyMoto
         GetRoadLenght.Instance().SetFillAnount(d);
 
         collectPos.Set(pre.x, cur.y + 1.6f, pre.z);
-        if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100f, 1 << 8))//这里是surface层
+        if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100f, (int)WindowLayer.Ground))//这里是surface层
         {
 
             Rank(d);
@@ -1764,7 +1764,7 @@ public class MyMoto
                 pre = cur + Quaternion.Euler(0f, r, 0f) * m_Obj.transform.rotation * Vector3.forward * d;
                 collectPos.Set(pre.x, cur.y + 1.6f, pre.z);
 
-                if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100.0f, 1 << 8))
+                if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100.0f, (int)WindowLayer.Ground))
                 {
                     Rank(d);
 
@@ -1780,7 +1780,7 @@ public class MyMoto
                 //反方向
                 pre = cur + Quaternion.Euler(0f, -1.0f * r, 0f) * m_Obj.transform.rotation * Vector3.forward * d;
                 collectPos.Set(pre.x, cur.y + 1.6f, pre.z);
-                if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100.0f, 1 << 8))
+                if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100.0f, (int)WindowLayer.Ground))
                 {
                     Rank(d);
                     // 如果碰到运量变化方向,则减速-4
@@ -1822,7 +1822,7 @@ public class MyMoto
         AiMotoDeath result = null;
         collectPos.Set(m_RayPosObj.transform.position.x, m_RayPosObj.transform.position.y, m_RayPosObj.transform.position.z);
 
-        if (Physics.Raycast(collectPos, m_RayPosObj.transform.right * -1, out m_Hit, 1.1f, 1 << 13))//检测左边是否有物体
+        if (Physics.Raycast(collectPos, m_RayPosObj.transform.right * -1, out m_Hit, 1.1f, (int)WindowLayer.Hit))//检测左边是否有物体
         {
             int index = int.Parse(m_Hit.transform.gameObject.name);
             if (index >= 5000 && index < 10000)//只检测敌方摩托车
@@ -1835,7 +1835,7 @@ public class MyMoto
         {
             collectPos.Set(m_Obj.transform.position.x, m_Obj.transform.position.y + 1f, m_Obj.transform.position.z - 1f);
 
-            if (Physics.Raycast(collectPos, m_Obj.transform.right * -1, out m_Hit, 1.1f, 1 << 13))//检测左边是否有物体
+            if (Physics.Raycast(collectPos, m_Obj.transform.right * -1, out m_Hit, 1.1f, (int)WindowLayer.Hit))//检测左边是否有物体
             {
                 int index = int.Parse(m_Hit.transform.gameObject.name);
                 if (index >= 5000 && index < 10000)//只检测敌方摩托车
@@ -1857,7 +1857,7 @@ public class MyMoto
         AiMotoDeath result = null;
         collectPos.Set(m_RayPosObj.transform.position.x, m_RayPosObj.transform.position.y, m_RayPosObj.transform.position.z);
         
-        if (Physics.Raycast(collectPos, m_RayPosObj.transform.right, out m_Hit, 1.1f, 1 << 13))//检测右边是否有物体
+        if (Physics.Raycast(collectPos, m_RayPosObj.transform.right, out m_Hit, 1.1f, (int)WindowLayer.Hit))//检测右边是否有物体
         {
             int index = int.Parse(m_Hit.transform.gameObject.name);
             if (index >= 5000 && index < 10000)//只检测敌方摩托车
@@ -1870,7 +1870,7 @@ public class MyMoto
         {
             collectPos.Set(m_Obj.transform.position.x, m_Obj.transform.position.y + 1f, m_Obj.transform.position.z);
 
-            if (Physics.Raycast(collectPos, m_Obj.transform.right, out m_Hit, 1.1f, 1 << 13))//检测右边是否有物体
+            if (Physics.Raycast(collectPos, m_Obj.transform.right, out m_Hit, 1.1f, (int)WindowLayer.Hit))//检测右边是否有物体
             {
                 int index = int.Parse(m_Hit.transform.gameObject.name);
                 if (index >= 5000 && index < 10000)//只检测敌方摩托车
@@ -1891,7 +1891,7 @@ public class MyMoto
     {
         collectPos.Set(m_RayPosObj.transform.position.x, m_RayPosObj.transform.position.y, m_RayPosObj.transform.position.z);
 
-        if (Physics.Raycast(collectPos, m_RayPosObj.transform.forward, out m_Hit, 1f, 1 << 13))//检测前方是否有物体
+        if (Physics.Raycast(collectPos, m_RayPosObj.transform.forward, out m_Hit, 1f, (int)WindowLayer.Hit))//检测前方是否有物体
         {
             int index = int.Parse(m_Hit.transform.gameObject.name);
             if (index >= 5000 && index < 10000)//只检测敌方摩托车
@@ -1925,7 +1925,7 @@ public class MyMoto
 
         Debug.DrawRay(collectPos, m_Obj.transform.forward * nDistance, Color.white);//瞄准线检测
 
-        if (Physics.Raycast(collectPos, m_Obj.transform.forward, out m_Hit, nDistance, 1 << 13))//检测前方是否有物体
+        if (Physics.Raycast(collectPos, m_Obj.transform.forward, out m_Hit, nDistance, (int)WindowLayer.Hit))//检测前方是否有物体
         {
             int index = int.Parse(m_Hit.transform.gameObject.name);
             UnityEngine.Debug.Log("投掷攻击射线检测碰撞对象索引:" + index);
@@ -1951,7 +1951,7 @@ public class MyMoto
     {
         collectPos.Set(m_RayPosObj_Tail.transform.position.x, m_RayPosObj_Tail.transform.position.y, m_RayPosObj_Tail.transform.position.z);
 
-        if (Physics.Raycast(collectPos, m_RayPosObj_Tail.transform.right * -1, out m_Hit, 16f, 1 << 13))//检测左边是否有物体
+        if (Physics.Raycast(collectPos, m_RayPosObj_Tail.transform.right * -1, out m_Hit, 16f, (int)WindowLayer.Hit))//检测左边是否有物体
         {
             int index = int.Parse(m_Hit.transform.gameObject.name);
             if (index >= 5000 && index < 10000)//只检测敌方摩托车
@@ -1971,7 +1971,7 @@ public class MyMoto
     {
         collectPos.Set(m_RayPosObj_Tail.transform.position.x, m_RayPosObj_Tail.transform.position.y, m_RayPosObj_Tail.transform.position.z);
 
-        if (Physics.Raycast(collectPos, m_RayPosObj_Tail.transform.right, out m_Hit, 16f, 1 << 13))//检测右边是否有物体
+        if (Physics.Raycast(collectPos, m_RayPosObj_Tail.transform.right, out m_Hit, 16f, (int)WindowLayer.Hit))//检测右边是否有物体
         {
             int index = int.Parse(m_Hit.transform.gameObject.name);
             if (index >= 5000 && index < 10000)//只检测敌方摩托车
@@ -2106,7 +2106,7 @@ public class MyMoto
             if (m_nMotoCircleCount == m_Win.m_Scene.m_Template.m_nCircle_Count)
             {
                 //单人赛模式
-                if (m_Win.m_Scene.m_Template.m_nType == 1)
+                if (m_Win.m_Scene.m_Template.m_nType == (int)SceneState.TYPE.MATCH)
                 {
                     for (int i = 0; i < m_Win.m_Scene.m_MotoEndRank.Length; i++)
                     {
@@ -2170,7 +2170,7 @@ public class MyMoto
         }
 
         //死亡获取一次复活机会
-        if (m_Client.m_SceneWin.m_Scene.m_Template.m_nType == 2 || m_Client.m_SceneWin.m_Scene.m_Template.m_nType == 3)
+        if (m_Client.m_SceneWin.m_Scene.m_Template.m_nType == (int)SceneState.TYPE.BATTLE || m_Client.m_SceneWin.m_Scene.m_Template.m_nType == (int)SceneState.TYPE.RACE)
         {
             if (!m_bRevive)
             {

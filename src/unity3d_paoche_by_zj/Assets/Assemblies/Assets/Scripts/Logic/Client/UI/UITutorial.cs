@@ -103,7 +103,7 @@ public class UITutorial : MonoBehaviour {
     public void InitGame()
     {
         if( Client.GetInstance().m_nPlayerBase.IsTutorial == 1 
-            || Client.GetInstance().m_SceneWin.m_nLevelItem.m_nTemplate.m_nType != 4)
+            || Client.GetInstance().m_SceneWin.m_nLevelItem.m_nTemplate.m_nType != (int)SceneState.TYPE.GUILD)
         {
             return;
         }
@@ -147,7 +147,7 @@ public class UITutorial : MonoBehaviour {
     public void Begin()
     {
         if( Client.GetInstance().m_nPlayerBase.IsTutorial == 1 
-            || Client.GetInstance().m_SceneWin.m_nLevelItem.m_nTemplate.m_nType != 4)
+            || Client.GetInstance().m_SceneWin.m_nLevelItem.m_nTemplate.m_nType != (int)SceneState.TYPE.GUILD)
         {
             return;
         }
@@ -158,7 +158,7 @@ public class UITutorial : MonoBehaviour {
     public void Stop()
     {
         if( Client.GetInstance().m_nPlayerBase.IsTutorial == 1 
-            || Client.GetInstance().m_SceneWin.m_nLevelItem.m_nTemplate.m_nType != 4)
+            || Client.GetInstance().m_SceneWin.m_nLevelItem.m_nTemplate.m_nType != (int)SceneState.TYPE.GUILD)
         {
             return;
         }
@@ -360,13 +360,13 @@ public class UITutorial : MonoBehaviour {
     {
         Destroy( m_targetObj );
         //进入下一步判断
-        if( m_StepCount == 2 )
+        if( m_StepCount == TUTORIAL_NITROGENUSE_EVENT )
         {
             //使用氮气
             m_Client.m_SceneWin.m_Scene.m_MyMoto.NitrogenEnable();
             m_Client.m_SceneWin.m_Scene.SetNitrogenCount( -1, 0 );
         }
-        else if( m_StepCount == 5 )
+        else if( m_StepCount == TUTORIAL_MISSILEUSE_EVENT )
         {
             m_Client.m_SceneWin.m_Scene.m_MyMoto.ChangeToSecondAttackMissile();
         }
