@@ -52,9 +52,9 @@ public class UiBuyItemWin : MonoBehaviour
 		SoundManger.playOneShot (Comm.SOUND_BTN, 0.5f);
 		
 		
-		MotoItem nMotoTemplate = m_Client.m_nPlayerBase.m_lMotoItems [m_nCurrentMotoIndex];
+		MotoItem motoItem = m_Client.m_nPlayerBase.m_lMotoItems [m_nCurrentMotoIndex];
 		
-		if (nMotoTemplate.m_nState == 0) {
+		if (motoItem.m_nState == 0) {
 		} else {
 			if (m_Client.m_nPlayerBase.m_nPhysical >= Comm.PHYSICL_REDUCE) {
 				m_Client.m_nPlayerBase.m_nChangerMapIndex = m_Client.m_nCurrentMapIndex;
@@ -146,31 +146,31 @@ public class UiBuyItemWin : MonoBehaviour
 		//模拟捡武器
 		int nID = m_Client.m_nPlayerBase.m_nWeaponID;
 		
-		GameObject m_objWeapon3;
+		GameObject weaponPosObj;
 		
-		GameObject m_objWeaponFader1;
+		GameObject chestObj;
 
-		m_objWeaponFader1 = GameObject.Find ("TurnNode/Player/Root/Waist/Chest").gameObject;
+		chestObj = GameObject.Find ("TurnNode/Player/Root/Waist/Chest").gameObject;
 
-		Transform nWeaponPos1 = m_objWeaponFader1.transform.Find ("WeaponPos3");
+		Transform nWeaponPos = chestObj.transform.Find ("WeaponPos3");
 		
-		if (nWeaponPos1 == null) {
-			m_objWeapon3 = new GameObject ();
+		if (nWeaponPos == null) {
+			weaponPosObj = new GameObject ();
 			
-			m_objWeapon3.name = "WeaponPos3";
-			m_objWeapon3.transform.parent = m_objWeaponFader1.transform;
+			weaponPosObj.name = "WeaponPos3";
+			weaponPosObj.transform.parent = chestObj.transform;
 		} else {
-			m_objWeapon3 = nWeaponPos1.gameObject;
+			weaponPosObj = nWeaponPos.gameObject;
 		}
 		
-		m_objWeapon3.transform.localPosition = Vector3.zero;
-		m_objWeapon3.transform.localEulerAngles = Vector3.zero;
+		weaponPosObj.transform.localPosition = Vector3.zero;
+		weaponPosObj.transform.localEulerAngles = Vector3.zero;
 		
 		nID = m_Client.m_nPlayerBase.m_nWeaponID;
 		
-		AttachWeapon (nID, m_objWeapon3);
+		AttachWeapon (nID, weaponPosObj);
 		
-		NGUITools.SetLayer (m_objWeapon3, LayerMask.NameToLayer ("UI"));
+		NGUITools.SetLayer (weaponPosObj, LayerMask.NameToLayer ("UI"));
 	}
 
 
@@ -180,19 +180,19 @@ public class UiBuyItemWin : MonoBehaviour
 		
 		GameObject nObj = Resources.Load (nStr) as GameObject;
 		
-		GameObject m_createNode = Instantiate (nObj) as GameObject;
+		GameObject motoObj = Instantiate (nObj) as GameObject;
 		
-		m_createNode.name = name;
+		motoObj.name = name;
 		
-		m_createNode.transform.parent = father.transform;
+		motoObj.transform.parent = father.transform;
 		
-		m_createNode.transform.localPosition = new Vector3 (0, 0, 0);
+		motoObj.transform.localPosition = new Vector3 (0, 0, 0);
 		
-		m_createNode.transform.localEulerAngles = new Vector3 (0, 0, 0);
+		motoObj.transform.localEulerAngles = new Vector3 (0, 0, 0);
 		
-		m_createNode.transform.localScale = new Vector3 (0.8f, 0.8f, 0.8f);
+		motoObj.transform.localScale = new Vector3 (0.8f, 0.8f, 0.8f);
 		
-		return m_createNode;
+		return motoObj;
 	}
 
 	public void UpDateItemCount (int index)
@@ -261,44 +261,44 @@ public class UiBuyItemWin : MonoBehaviour
 		}
 	}
 
-	public void AttachWeapon (int id, GameObject m_objWeapon3)
+	public void AttachWeapon (int id, GameObject weaponPosObj)
 	{
 		if (id == 18) {
 		} else if (id == 19) {
-			m_objWeapon3.transform.localPosition = new Vector3 (-0.3597585f, -0.1585454f, -0.1196047f);
-			m_objWeapon3.transform.localEulerAngles = new Vector3 (4.396255f, 156.3315f, 98.33978f);
-			m_objWeapon3.transform.localScale = new Vector3 (1, 1, 1);
+			weaponPosObj.transform.localPosition = new Vector3 (-0.3597585f, -0.1585454f, -0.1196047f);
+			weaponPosObj.transform.localEulerAngles = new Vector3 (4.396255f, 156.3315f, 98.33978f);
+			weaponPosObj.transform.localScale = new Vector3 (1, 1, 1);
 		} else if (id == 20) {
-			m_objWeapon3.transform.localPosition = new Vector3 (-0.3639261f, -0.1742577f, -0.0983618f);
-			m_objWeapon3.transform.localEulerAngles = new Vector3 (4.651283f, 154.64f, 90.96233f);
-			m_objWeapon3.transform.localScale = new Vector3 (1, 1, 1);
+			weaponPosObj.transform.localPosition = new Vector3 (-0.3639261f, -0.1742577f, -0.0983618f);
+			weaponPosObj.transform.localEulerAngles = new Vector3 (4.651283f, 154.64f, 90.96233f);
+			weaponPosObj.transform.localScale = new Vector3 (1, 1, 1);
 		} else if (id == 27) {
-			m_objWeapon3.transform.localPosition = new Vector3 (-0.4200973f, -0.1626927f, -0.2672453f);
-			m_objWeapon3.transform.localEulerAngles = new Vector3 (3.554509f, 140.7421f, 93.15228f);
-			m_objWeapon3.transform.localScale = new Vector3 (1, 1, 1);
+			weaponPosObj.transform.localPosition = new Vector3 (-0.4200973f, -0.1626927f, -0.2672453f);
+			weaponPosObj.transform.localEulerAngles = new Vector3 (3.554509f, 140.7421f, 93.15228f);
+			weaponPosObj.transform.localScale = new Vector3 (1, 1, 1);
 		} else if (id == 28) {
-			m_objWeapon3.transform.localPosition = new Vector3 (-0.3f, -0.1742577f, -0.4f);
-			m_objWeapon3.transform.localEulerAngles = new Vector3 (4.651282f, 110.83f, 90.96233f);
-			m_objWeapon3.transform.localScale = new Vector3 (1, 1, 1);
+			weaponPosObj.transform.localPosition = new Vector3 (-0.3f, -0.1742577f, -0.4f);
+			weaponPosObj.transform.localEulerAngles = new Vector3 (4.651282f, 110.83f, 90.96233f);
+			weaponPosObj.transform.localScale = new Vector3 (1, 1, 1);
 		} else if (id == 29) {
-			m_objWeapon3.transform.localPosition = new Vector3 (-0.4339619f, -0.1742598f, -0.1981482f);
-			m_objWeapon3.transform.localEulerAngles = new Vector3 (90f, 56.42702f, 0f);
-			m_objWeapon3.transform.localScale = new Vector3 (1, 1, 1);
+			weaponPosObj.transform.localPosition = new Vector3 (-0.4339619f, -0.1742598f, -0.1981482f);
+			weaponPosObj.transform.localEulerAngles = new Vector3 (90f, 56.42702f, 0f);
+			weaponPosObj.transform.localScale = new Vector3 (1, 1, 1);
 		} else if (id == 30) {
-			m_objWeapon3.transform.localPosition = new Vector3 (-0.3538938f, -0.2437253f, -0.337401f);
-			m_objWeapon3.transform.localEulerAngles = new Vector3 (3.472461f, 142.2132f, 93.24244f);
-			m_objWeapon3.transform.localScale = new Vector3 (1, 1, 1);
+			weaponPosObj.transform.localPosition = new Vector3 (-0.3538938f, -0.2437253f, -0.337401f);
+			weaponPosObj.transform.localEulerAngles = new Vector3 (3.472461f, 142.2132f, 93.24244f);
+			weaponPosObj.transform.localScale = new Vector3 (1, 1, 1);
 		} else {
-			m_objWeapon3.transform.localPosition = Vector3.zero;
-			m_objWeapon3.transform.localEulerAngles = Vector3.zero;		
-			m_objWeapon3.transform.localScale = new Vector3 (1, 1, 1);
+			weaponPosObj.transform.localPosition = Vector3.zero;
+			weaponPosObj.transform.localEulerAngles = Vector3.zero;		
+			weaponPosObj.transform.localScale = new Vector3 (1, 1, 1);
 		}
 		//装载模型
 
 		if (id != 18) {	//非空手
 			GameObject weapon = (GameObject)GameObject.Instantiate (Resources.Load ("Perfabs/" + Client.GetInstance ().m_ItemManager.GetTemplate (id).m_strMesh));
-			if (weapon != null && m_objWeapon3 != null) {
-				weapon.transform.parent = m_objWeapon3.transform;
+			if (weapon != null && weaponPosObj != null) {
+				weapon.transform.parent = weaponPosObj.transform;
 				string[] names = weapon.transform.name.Split ('(');
 				weapon.transform.name = names [0];
 				weapon.transform.localPosition = new Vector3 (0, 0, 0);

@@ -333,18 +333,18 @@ public class MainWin : MonoBehaviour {
 			}else{
 				m_Client.m_PublicWin.m_nGiftType = 19;
 				//计算补足
-				var bugeedMoney = motoItem.m_nTemplate.m_nDiamond_Price - m_Client.m_nPlayerBase.m_nGold;
+				var nLackGold = motoItem.m_nTemplate.m_nDiamond_Price - m_Client.m_nPlayerBase.m_nGold;
 				int nGiftId = 0;
-				if (bugeedMoney <= 3000)
+				if (nLackGold <= 3000)
 				{
 					nGiftId = 12;
 				}
 				else
-                    if (bugeedMoney > 3000 && bugeedMoney <= 30000)
+                    if (nLackGold > 3000 && nLackGold <= 30000)
 				{
 					nGiftId = 11;
 				}
-				else if (bugeedMoney > 30000 && bugeedMoney <= 80000)
+				else if (nLackGold > 30000 && nLackGold <= 80000)
 				{
 					nGiftId = 10;
 				}

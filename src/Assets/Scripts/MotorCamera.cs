@@ -33,7 +33,7 @@ public class MotorCamera : MonoBehaviour {
 		Vector3 position = target.position; 
 					 position += Quaternion.Euler(m_nAngle, wantedRotationAngle, 0) * new Vector3(0, 0, -m_nDistance);
 		transform.eulerAngles = new Vector3(m_nAngle, wantedRotationAngle, 0 );
-		Vector3 transformRotation = transform.rotation * -Vector3.forward;
-    	transform.position = target.position + (new Vector3(0,m_nHaight,0)) + (transformRotation * 3.3f);
+		Vector3 backward = transform.rotation * -Vector3.forward;
+    	transform.position = target.position + (new Vector3(0,m_nHaight,0)) + (backward * 3.3f);
 	}
 }

@@ -424,8 +424,7 @@ public class Scene
 				MotoRank mr = new MotoRank(i, m_MotoList[i].m_nSceneDistance);
 				m_MotoRankList.Add(mr);
 			}
-			MotoRank mrNull = new MotoRank(8, m_MyMoto.m_nSceneDistance);
-			m_MotoRankList.Add(mrNull);
+			m_MotoRankList.Add(new MotoRank(8, m_MyMoto.m_nSceneDistance));
 	
 			m_MotoRankList.Sort(delegate(MotoRank m1, MotoRank m2) {
 				return m2.Distance.CompareTo(m1.Distance);
@@ -433,12 +432,12 @@ public class Scene
 	
 			m_nRank = 0;
 	
-			MotoRank m = null;
+			MotoRank mrPlayer = null;
 			for (int i = 0; i < m_MotoRankList.Count; ++i)
 			{
 				if (m_MotoRankList[i].Index == 8)
 				{
-					m = m_MotoRankList[i];
+					mrPlayer = m_MotoRankList[i];
 					m_nRank = i + 1;
 				}
 				else
@@ -475,12 +474,12 @@ public class Scene
 					
 					AiMoto moto = m_MotoList[mr.Index];
 					
-					if (mr.Distance - 50 > m.Distance)
+					if (mr.Distance - 50 > mrPlayer.Distance)
 					{
 						moto.SpeedFlag(-1);
 					}
 					
-					else if (mr.Distance + 20 < m.Distance)
+					else if (mr.Distance + 20 < mrPlayer.Distance)
 					{
 						moto.SpeedFlag(1);
 					}

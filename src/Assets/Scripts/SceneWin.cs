@@ -1006,9 +1006,9 @@ public class SceneWin : MonoBehaviour
 		int tempMotoIndex		= m_Client.m_nPlayerBase.m_nCurrentMotoIndex;
 		int tempLevel			= m_Client.m_nPlayerBase.m_lMotoItems[tempMotoIndex].m_nLevel;
 		int tempExp				= m_Client.m_nPlayerBase.m_lMotoItems[tempMotoIndex].m_nExperience;
-		int nO_exp				= m_Client.m_nPlayerBase.m_lMotoItems[tempMotoIndex].m_nTemplate.m_nExp_Update.Length + 1;
-		m_labLevel.text			= tempLevel.ToString()+"/"+nO_exp.ToString();
-		if(tempLevel >= nO_exp){
+		int nMaxLevel			= m_Client.m_nPlayerBase.m_lMotoItems[tempMotoIndex].m_nTemplate.m_nExp_Update.Length + 1;
+		m_labLevel.text			= tempLevel.ToString()+"/"+nMaxLevel.ToString();
+		if(tempLevel >= nMaxLevel){
 			m_sliExperience.value		= 1.0f;
 			m_labExpPercentage.text		= "--/--";
 		}else{
@@ -1185,10 +1185,10 @@ public class SceneWin : MonoBehaviour
 		SoundManger.playMusic(Comm.SOUND_BG, true, 0.5f);
 	}
 
-	public static string GetFlotString(float resources)
+	public static string GetFlotString(float fTime)
 	{
 		string str = string.Empty;
-		int n	= (int)resources / 60;
+		int n	= (int)fTime / 60;
 		if( n < 10 )
 		{
 			str = str + "0" + n + ":";
@@ -1198,7 +1198,7 @@ public class SceneWin : MonoBehaviour
 			str = str + n + ":";
 		}
 
-		n		= (int)resources % 60;
+		n		= (int)fTime % 60;
 		if( n < 10 )
 		{
 			str += "0"+n;
@@ -1208,7 +1208,7 @@ public class SceneWin : MonoBehaviour
 			str += n;
 		}
 
-		string temp = resources.ToString("F2");
+		string temp = fTime.ToString("F2");
 		str += temp.Substring(temp.Length - 3,3);
 
 		return str;

@@ -258,13 +258,13 @@ public class UIPublicWin : MonoBehaviour
             if (m_Client.m_RunSdk.GetPopupOrder() == 0 || Client.GetInstance().m_nPlayerBase.IsTutorialUpdate == 0) {
                 return;
             }
-            int n15Gilf = 0;
+            int nGiftId = 0;
             if (m_Client.m_PublicWin.GetDateType() == 1) {
-                n15Gilf = m_Client.m_PublicWin.m_n10RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n10RMBGift.Length)];
+                nGiftId = m_Client.m_PublicWin.m_n10RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n10RMBGift.Length)];
             } else {
-                n15Gilf = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
+                nGiftId = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
             }
-            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(n15Gilf);
+            m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(nGiftId);
             m_Client.m_PublicWin.ShowGiftInfo();
         }
     }
@@ -469,10 +469,10 @@ public class UIPublicWin : MonoBehaviour
         ShowCurrency();
     }
 
-    public string GetFlotString(int resources)
+    public string GetFlotString(int nTime)
     {
         string txt = string.Empty;
-        int iTime = resources / 60;
+        int iTime = nTime / 60;
         if (iTime < 10)
         {
             txt += "0" + iTime + ":";
@@ -481,7 +481,7 @@ public class UIPublicWin : MonoBehaviour
         {
             txt += iTime + ":";
         }
-        iTime = resources % 60;
+        iTime = nTime % 60;
         if (iTime < 10)
         {
             txt += "0" + iTime;

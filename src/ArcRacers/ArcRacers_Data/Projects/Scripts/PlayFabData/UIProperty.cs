@@ -61,7 +61,7 @@ void Start ()
 		m_StarBtn = m_Win.transform.Find("start").gameObject;
 
 		//---------------------------------------------------------添加事件
-		BtnLevelUpObj.GetComponent<UIGameEvent>().onClick  = BuyItem_StarGameBt_Event; 
+		BtnLevelUpObj.GetComponent<UIGameEvent>().onClick  = Property_LevelUpBt_Event; 
 		m_StarBtn.GetComponent<UIGameEvent>().onClick  = Main_StartBt_Event; 
 		
 		//---------------------------------------------------------
@@ -169,7 +169,7 @@ void Start ()
 	}
 
 
-	private void BuyItem_StarGameBt_Event(GameObject obj, int index)
+	private void Property_LevelUpBt_Event(GameObject obj, int index)
 	{
 		UpdateEvent();
 	}
@@ -327,17 +327,17 @@ void Start ()
 				return;
 			}
 			
-			int nIndex = 0;
+			int nGiftId = 0;
 			if(m_Client.m_PublicWin.GetDateType() == 1)
 			{
-				nIndex = m_Client.m_PublicWin.m_n10RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n10RMBGift.Length)];
+				nGiftId = m_Client.m_PublicWin.m_n10RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n10RMBGift.Length)];
 			}
 			else
 			{
-				nIndex = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
+				nGiftId = m_Client.m_PublicWin.m_n20RMBGift[UnityEngine.Random.Range(0, m_Client.m_PublicWin.m_n20RMBGift.Length)];
 			}
 			
-			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(nIndex);
+			m_Client.m_PublicWin.m_nGiftTemplate = m_Client.m_GiftTemplateManager.GetTemplate(nGiftId);
 			m_Client.m_PublicWin.ShowGiftInfo();
 		}
 	}

@@ -134,9 +134,9 @@ public class UITutorial : MonoBehaviour {
             return;
         }
         BtnBgObj.SetActive( true );
-        int temp = m_StepCount - TUTORIAL_BUYMOTO_EVENT;
-        OpenDialogWin( m_maintext[m_StepCount - TUTORIAL_BUYMOTO_EVENT], m_Info[temp].Pos, m_Info[temp].Dir );
-        Client.GetInstance().m_DialogWin.SetFrameSize( m_Info[temp].Dir, m_Info[temp].Width );
+        int mainIndex = m_StepCount - TUTORIAL_BUYMOTO_EVENT;
+        OpenDialogWin( m_maintext[mainIndex], m_Info[mainIndex].Pos, m_Info[mainIndex].Dir );
+        Client.GetInstance().m_DialogWin.SetFrameSize( m_Info[mainIndex].Dir, m_Info[mainIndex].Width );
         m_MainEvent = m_Dic[index].GetComponent<UIGameEvent>().onClick;
         
         Copy( m_Dic[index] );
