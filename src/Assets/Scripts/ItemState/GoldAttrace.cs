@@ -38,8 +38,8 @@ namespace ItemState
 				{
 					m_nTimeCount += nTime;
 					m_nTime  = 0;
-					Vector3 CleaningPointLocalPosition = m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.localPosition;
-					float   dis = Vector3.Distance(m_pOwner.m_Obj.transform.localPosition,CleaningPointLocalPosition);
+					Vector3 motoLocalPosition = m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.localPosition;
+					float   dis = Vector3.Distance(m_pOwner.m_Obj.transform.localPosition,motoLocalPosition);
 					
 					//吸铁石效果
 					int nCount = 2;
@@ -50,7 +50,7 @@ namespace ItemState
 					
 					if(dis > 1 && m_nFrame <= nCount)
 					{
-						m_pOwner.m_Obj.transform.localPosition = Vector3.MoveTowards(pos,CleaningPointLocalPosition,m_nTimeCount * 35);
+						m_pOwner.m_Obj.transform.localPosition = Vector3.MoveTowards(pos,motoLocalPosition,m_nTimeCount * 35);
 						if(m_nFrame%2 == 0)
 						{
 							m_pOwner.m_Obj.transform.localScale = new Vector3(1.3f,1.3f,1.3f);

@@ -53,12 +53,12 @@ namespace ItemState
 
             for (int i = 0; i < m_pOwner.m_Scene.m_BreachAiMotoDeathList.Count; i++)
             {
-                AiMotoDeath item = (AiMotoDeath)m_pOwner.m_Scene.m_BreachAiMotoDeathList[i];
-                if (item.m_eStatus == AiMotoDeathState.STATUS.DEATH) continue;
+                AiMotoDeath aiMoto = (AiMotoDeath)m_pOwner.m_Scene.m_BreachAiMotoDeathList[i];
+                if (aiMoto.m_eStatus == AiMotoDeathState.STATUS.DEATH) continue;
 
-                if (CheckTarget(item.m_Obj.transform.position) == true)
+                if (CheckTarget(aiMoto.m_Obj.transform.position) == true)
                 {
-                    m_TargeAiMotoDeath = item;
+                    m_TargeAiMotoDeath = aiMoto;
                     m_nTargetIndex = 3;
                     m_nTick = 2;
                     break;
@@ -73,8 +73,8 @@ namespace ItemState
 			Vector3 vec = targetPos - m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.position;
 			if(vec.sqrMagnitude > 16*16 && vec.sqrMagnitude < 4000)
 			{
-				float atan = Mathf.Acos(Vector3.Dot(vec.normalized ,m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.forward)) * Mathf.Rad2Deg;//转成角度
-				if(atan < 20)
+				float angle = Mathf.Acos(Vector3.Dot(vec.normalized ,m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.forward)) * Mathf.Rad2Deg;//转成角度
+				if(angle < 20)
 				{
 					isTarget = true;
 				}

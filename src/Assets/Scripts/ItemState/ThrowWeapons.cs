@@ -24,10 +24,10 @@ namespace ItemState
 			}
 			m_pOwner.m_Obj.SetActive(false);
 			
-			Vector3 enemyLocalPosition = new Vector3(0,0,0);
+			Vector3 weaponPosition = new Vector3(0,0,0);
 			if(m_pOwner.m_Scene.m_MyMoto.m_MotoWeapon2 != null)
 			{
-				enemyLocalPosition = m_pOwner.m_Scene.m_MyMoto.m_MotoWeapon2.transform.position;
+				weaponPosition = m_pOwner.m_Scene.m_MyMoto.m_MotoWeapon2.transform.position;
 				
 
 				GameObject.Destroy(m_pOwner.m_Scene.m_MyMoto.m_MotoWeapon2);
@@ -35,7 +35,7 @@ namespace ItemState
 			}
 			m_AttackTrans = m_pOwner.m_Obj.transform;
 			m_AttackTrans.gameObject.SetActive(true);
-			m_AttackTrans.transform.position =  new Vector3(enemyLocalPosition.x,enemyLocalPosition.y,enemyLocalPosition.z);;
+			m_AttackTrans.position = weaponPosition;
 			
 			
 			
@@ -61,9 +61,9 @@ namespace ItemState
 					try
 					{
 						Vector3 pos1 = m_AttackTrans.position;
-                        Vector3 m_TargetPos = m_pOwner.m_Scene.m_MyMoto.m_TargetMoto.m_Obj.transform.position;
-						m_TargetPos = new Vector3(m_TargetPos.x,2.3f,m_TargetPos.z);
-						Vector3 vec = m_TargetPos - pos1;
+                        Vector3 targetPos = m_pOwner.m_Scene.m_MyMoto.m_TargetMoto.m_Obj.transform.position;
+						targetPos = new Vector3(targetPos.x,2.3f,targetPos.z);
+						Vector3 vec = targetPos - pos1;
 					
 						
 						m_AttackTrans.rotation = Quaternion.LookRotation(vec);

@@ -86,13 +86,13 @@ public class PlayerBase
             RoadTemplateManager template = Client.GetInstance().m_RoadTemplateManager;
             for (int i = 0; i < template.m_List.Count; i++)
             {
-                LevelItem Item = new LevelItem();
-                Item.m_nID = template.m_List[i].m_nId;
-                Item.m_nState = 2;
-                Item.m_nTime = 0;
-                Item.m_nFinishFlag = 0;
-                Item.InitTemplate();
-                m_lLevelItems.Add(Item);
+                LevelItem levelItem = new LevelItem();
+                levelItem.m_nID = template.m_List[i].m_nId;
+                levelItem.m_nState = 2;
+                levelItem.m_nTime = 0;
+                levelItem.m_nFinishFlag = 0;
+                levelItem.InitTemplate();
+                m_lLevelItems.Add(levelItem);
             }
             m_lLevelItems[0].m_nState = 0;
 
@@ -223,15 +223,15 @@ public class PlayerBase
         }
         for (int i = 1; i < m_lLevelItems.Count; i++)
         {
-            int temp = m_nChangerMapIndex + i;
-            if (temp < m_lLevelItems.Count)
+            int nIndex = m_nChangerMapIndex + i;
+            if (nIndex < m_lLevelItems.Count)
             {
-                if (m_lLevelItems[temp].m_nState == 2)
+                if (m_lLevelItems[nIndex].m_nState == 2)
                 {
-                    m_lLevelItems[temp].m_nState = 0;
+                    m_lLevelItems[nIndex].m_nState = 0;
                     return;
                 }
-                if (m_lLevelItems[temp].IsWin())
+                if (m_lLevelItems[nIndex].IsWin())
                 {
                     continue;
                 }
@@ -382,15 +382,15 @@ public class PlayerBase
     // 设置摩托车等级
     public void SetMoteLevel(int nExp)
     {
-        int temp = m_lMotoItems[m_nCurrentMotoIndex].m_nLevel;
-        if ((temp - 1) >= m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length)
+        int nLevel = m_lMotoItems[m_nCurrentMotoIndex].m_nLevel;
+        if ((nLevel - 1) >= m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update.Length)
         {
             return;
         }
         //得到当前经验
         int Exp = m_lMotoItems[m_nCurrentMotoIndex].m_nExperience;
         //得到当前等级升级经验
-        int En_Exp = m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update[temp - 1];
+        int En_Exp = m_lMotoItems[m_nCurrentMotoIndex].m_nTemplate.m_nExp_Update[nLevel - 1];
         if (Exp + nExp >= En_Exp)
         {
             m_lMotoItems[m_nCurrentMotoIndex].m_nLevel += 1;
@@ -423,8 +423,7 @@ public class MotoItem
     }
     public override string ToString()
     {
-        string temp = m_nID + "," + m_nState + "," + m_nLevel + "," + m_nExperience;
-        return temp;
+        return m_nID + "," + m_nState + "," + m_nLevel + "," + m_nExperience;
     }
 
     //读取摩托车数据
@@ -463,8 +462,7 @@ public class LevelItem
 
     public override string ToString()
     {
-        string temp = m_nID + "," + m_nState + "," + m_nFinishFlag + "," + m_nTime + "," + m_nRanking;
-        return temp;
+        return m_nID + "," + m_nState + "," + m_nFinishFlag + "," + m_nTime + "," + m_nRanking;
     }
 
     //读取地图数据
