@@ -73,7 +73,7 @@ public class Car
     {
       if (m_nCurrentSpeed < m_nSpeed)
       {
-        m_nCurrentSpeed += 1 * nTime;
+        m_nCurrentSpeed += nTime;
         if (m_nCurrentSpeed > m_nSpeed)
         {
           m_nCurrentSpeed = m_nSpeed;
@@ -86,7 +86,7 @@ public class Car
       }
       else if (m_nCurrentSpeed > m_nSpeed)
       {
-        m_nCurrentSpeed -= 1 * nTime;
+        m_nCurrentSpeed -= nTime;
         if (m_nCurrentSpeed < m_nSpeed)
         {
           m_nCurrentSpeed = m_nSpeed;
@@ -206,8 +206,8 @@ public class Car
       }
       target = m_PathList[m_nCurrentPos + 1];
 
-      Vector3 vectorSum = target - pos;
-      float nLenth = vectorSum.magnitude;
+      Vector3 offset = target - pos;
+      float nLenth = offset.magnitude;
       float dis = nTimeCount * m_nCurrentSpeed * m_nSlow;
 
       // 如果距离不到或已经到达，计算下一点数据
@@ -229,13 +229,13 @@ public class Car
         
         // 计算当前朝向
 
-        if (vectorSum != Vector3.zero) {
-          m_TargetQuat = Quaternion.LookRotation(vectorSum);
+        if (offset != Vector3.zero) {
+          m_TargetQuat = Quaternion.LookRotation(offset);
         }
       }else{
         m_Obj.transform.rotation = Quaternion.Lerp(m_Obj.transform.rotation, m_TargetQuat, nTimeCount * 36.6f);
 
-        m_Obj.transform.position = pos + vectorSum / nLenth * dis;
+        m_Obj.transform.position = pos + offset / nLenth * dis;
         break;
       }
     }

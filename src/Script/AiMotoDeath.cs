@@ -242,10 +242,10 @@ public class AiMotoDeath
 
         //Ai人
         m_MotoPlayer = m_TurnObj.transform.Find("Player").gameObject;
-        m_MotoDriver = m_MotoPlayer.transform.animation as Animation;
+        m_MotoDriver = m_MotoPlayer.transform.animation;
         m_MotoPlayerPos = m_MotoPlayer.transform.localPosition;
         //左手武器
-        GameObject temp1 = m_TurnObj.transform.Find("Player")
+        GameObject LeftHandPos = m_TurnObj.transform.Find("Player")
                                 .Find("Root")
                                 .Find("Waist")
                                 .Find("Chest")
@@ -255,18 +255,18 @@ public class AiMotoDeath
                                 .Find("Rforearm")
                                 .Find("RHand")
                                 .Find("RFinger").gameObject;
-        if (temp1 == null)
+        if (LeftHandPos == null)
         {
             Debug.LogError("左手武器挂接点查找错误!!");
         }
         else
         {
-            Transform tran = temp1.transform.Find("WeaponPos1");
+            Transform tran = LeftHandPos.transform.Find("WeaponPos1");
             if (tran == null)
             {
                 m_objWeapon1 = new GameObject();
                 m_objWeapon1.transform.name = "WeaponPos1";
-                m_objWeapon1.transform.parent = temp1.transform;
+                m_objWeapon1.transform.parent = LeftHandPos.transform;
             }
             else
             {
@@ -277,7 +277,7 @@ public class AiMotoDeath
         }
 
         //右手武器
-        GameObject temp2 = m_TurnObj.transform.Find("Player")
+        GameObject RightHandPos = m_TurnObj.transform.Find("Player")
                                 .Find("Root")
                                 .Find("Waist")
                                 .Find("Chest")
@@ -287,18 +287,18 @@ public class AiMotoDeath
                                 .Find("Lforearm")
                                 .Find("LHand")
                                 .Find("LFinger").gameObject;
-        if (temp2 == null)
+        if (RightHandPos == null)
         {
             Debug.LogError("右手武器挂接点查找错误!!");
         }
         else
         {
-            Transform tran = temp2.transform.Find("WeaponPos2");
+            Transform tran = RightHandPos.transform.Find("WeaponPos2");
             if (tran == null)
             {
                 m_objWeapon2 = new GameObject();
                 m_objWeapon2.transform.name = "WeaponPos2";
-                m_objWeapon2.transform.parent = temp2.transform;
+                m_objWeapon2.transform.parent = RightHandPos.transform;
             }
             else
             {
@@ -541,8 +541,7 @@ public class AiMotoDeath
             }
             else
             {
-                Vector3 pos = new Vector3(m_Obj.transform.position.x, m_Obj.transform.position.y, m_Obj.transform.position.z);
-                Vector3 vScreenPoint = Camera.main.WorldToScreenPoint(pos);
+                Vector3 vScreenPoint = Camera.main.WorldToScreenPoint(m_Obj.transform.position);
                 vScreenPoint.z = 0;
                 // Convert to world coords.
                 Vector3 vWorldPoint = UICamera.currentCamera.ScreenToWorldPoint(vScreenPoint);
@@ -623,11 +622,11 @@ public class AiMotoDeath
             {
                 m_nCurrentPos = 0;
             }
-            Vector3 dis = m_PathList[m_nCurrentPos + 1];
-            Vector3 sub = dis - pos;
+            Vector3 target = m_PathList[m_nCurrentPos + 1];
+            Vector3 sub = target - pos;
             float nCurrentDis = sub.magnitude;
-            float nCurrentPos = nTimeCount * m_nCurrentSpeed * m_nSlow;
-            if (nCurrentDis < nCurrentPos)
+            float nLength = nTimeCount * m_nCurrentSpeed * m_nSlow;
+            if (nCurrentDis < nLength)
             {
                 if (m_nRoadDir == 1)
                 {
@@ -649,7 +648,7 @@ public class AiMotoDeath
             else
             {
                 m_Obj.transform.rotation = Quaternion.LookRotation(sub);
-                m_Obj.transform.position = pos + ((sub / nCurrentDis) * nCurrentPos);
+                m_Obj.transform.position = pos + ((sub / nCurrentDis) * nLength);
                 return;
             }
         }
@@ -660,7 +659,7 @@ public class AiMotoDeath
     {
         //目标位置
         Vector3 pos = m_Obj.transform.position;//自身车位置
-        Vector3 dis;
+        Vector3 target;
         Vector3 right = m_Scene.m_MyMoto.m_Obj.transform.right;
         right = new Vector3(right.x, 0, right.z);
         Vector3 forward = m_Scene.m_MyMoto.m_Obj.transform.forward;
@@ -668,16 +667,16 @@ public class AiMotoDeath
         Vector3 motoPos = m_Scene.m_MyMoto.m_Obj.transform.position;
         motoPos = new Vector3(motoPos.x, 0, motoPos.z);
         Vector3 offsetHeight = new Vector3(0, pos.y, 0);//高度偏移
-        dis = motoPos + right * (int)m_nFollowDir * m_nFollowDirScale + forward * m_nFollowForwardScale + offsetHeight;
+        target = motoPos + right * m_nFollowDir * m_nFollowDirScale + forward * m_nFollowForwardScale + offsetHeight;
 
         //aimoto 与目标位置向量
-        Vector3 sub = dis - pos;
+        Vector3 sub = target - pos;
         float nCurrentDis = sub.magnitude;
 
-        float nCurrentPos = nTimeCount * m_nCurrentSpeed * m_nSlow;
+        float nLength = nTimeCount * m_nCurrentSpeed * m_nSlow;
 
         //无下坡力时转向摩托
-        Vector3 nextpos = pos + m_Obj.transform.forward * nCurrentPos;//下一个位置
+        Vector3 nextpos = pos + m_Obj.transform.forward * nLength;//下一个位置
         collectPos.Set(nextpos.x, pos.y + 2f, nextpos.z);
         if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100.0f, (int)WindowLayer.Ground))
         {
@@ -708,13 +707,13 @@ public class AiMotoDeath
                 }
             }
 
-            if (nCurrentDis <= nCurrentPos)
+            if (nCurrentDis <= nLength)
             {
                 for (int i = 0; i < 2; i++)
                 {
                     m_nCurrentPos = GetNearestPosFromPath(pos);
-                    dis = m_PathList[m_nCurrentPos];
-                    sub = dis - pos;
+                    target = m_PathList[m_nCurrentPos];
+                    sub = target - pos;
                     m_Obj.transform.rotation = Quaternion.LookRotation(sub);
 
                     ChangeToWalk();
@@ -742,7 +741,7 @@ public class AiMotoDeath
             //无地时转向检查周围
             for (float i = 3.0f; i <= 90; i += 3.0f)
             {
-                nextpos = pos + Quaternion.Euler(0, i, 0) * m_Obj.transform.rotation * Vector3.forward * nCurrentPos;
+                nextpos = pos + Quaternion.Euler(0, i, 0) * m_Obj.transform.rotation * Vector3.forward * nLength;
                 collectPos.Set(nextpos.x, pos.y + 1.6f, nextpos.z);
                 if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100.0f, (int)WindowLayer.Ground))
                 {
@@ -750,7 +749,7 @@ public class AiMotoDeath
                     m_Obj.transform.position = new Vector3(nextpos.x, m_Hit.point.y + 0.1f, nextpos.z);
                     break;
                 }
-                nextpos = pos + Quaternion.Euler(0, -1.0f * i, 0) * m_Obj.transform.rotation * Vector3.forward * nCurrentPos;
+                nextpos = pos + Quaternion.Euler(0, -1.0f * i, 0) * m_Obj.transform.rotation * Vector3.forward * nLength;
                 collectPos.Set(nextpos.x, pos.y + 1.6f, nextpos.z);
                 if (Physics.Raycast(collectPos, Vector3.down, out m_Hit, 100.0f, (int)WindowLayer.Ground))
                 {
@@ -765,17 +764,17 @@ public class AiMotoDeath
     //Ai摩托左手射线检测,检查玩家摩托是否在刀攻击范围内
 	public MyMoto CheckLeftAttack()
     {
-        MyMoto temp = null;
+        MyMoto result = null;
         collectPos.Set(m_RayPosObj.transform.position.x, m_RayPosObj.transform.position.y, m_RayPosObj.transform.position.z);
         if (Physics.Raycast(collectPos, m_RayPosObj.transform.right * -1f, out m_Hit, 1.0f, (int)WindowLayer.Hit))
         {
             int id = int.Parse(m_Hit.transform.gameObject.name);
             if (id == (int)HitObjType.HIT_MOTO)
             {
-                temp = m_Win.m_Scene.m_MyMoto;
+                result = m_Win.m_Scene.m_MyMoto;
             }
         }
-        if (temp == null)
+        if (result == null)
         {
             collectPos.Set(m_Obj.transform.position.x, m_Obj.transform.position.y, m_Obj.transform.position.z);
             if (Physics.Raycast(collectPos, m_Obj.transform.right * -1f, out m_Hit, 1.0f, (int)WindowLayer.Hit))
@@ -783,27 +782,27 @@ public class AiMotoDeath
                 int id = int.Parse(m_Hit.transform.gameObject.name);
                 if (id == (int)HitObjType.HIT_MOTO)
                 {
-                    temp = m_Win.m_Scene.m_MyMoto;
+                    result = m_Win.m_Scene.m_MyMoto;
                 }
             }
         }
-        return temp;
+        return result;
     }
 
     //Ai摩托右手射线检测,检查玩家摩托是否在刀攻击范围内
     public MyMoto CheckRightAttack()
     {
-        MyMoto temp = null;
+        MyMoto result = null;
         collectPos.Set(m_RayPosObj.transform.position.x, m_RayPosObj.transform.position.y, m_RayPosObj.transform.position.z);
         if (Physics.Raycast(collectPos, m_RayPosObj.transform.right, out m_Hit, 1.0f, (int)WindowLayer.Hit))
         {
             int id = int.Parse(m_Hit.transform.gameObject.name);
             if (id == (int)HitObjType.HIT_MOTO)
             {
-                temp = m_Win.m_Scene.m_MyMoto;
+                result = m_Win.m_Scene.m_MyMoto;
             }
         }
-        if (temp == null)
+        if (result == null)
         {
             collectPos.Set(m_Obj.transform.position.x, m_Obj.transform.position.y, m_Obj.transform.position.z);
             if (Physics.Raycast(collectPos, m_Obj.transform.right, out m_Hit, 1.0f, (int)WindowLayer.Hit))
@@ -811,11 +810,11 @@ public class AiMotoDeath
                 int id = int.Parse(m_Hit.transform.gameObject.name);
                 if (id == (int)HitObjType.HIT_MOTO)
                 {
-                    temp = m_Win.m_Scene.m_MyMoto;
+                    result = m_Win.m_Scene.m_MyMoto;
                 }
             }
         }
-        return temp;
+        return result;
     }
 
     //Ai摩托前方射线检测,检查玩家摩托是否在攻击范围内

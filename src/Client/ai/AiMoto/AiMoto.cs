@@ -16,11 +16,11 @@ public class AiMoto
 	public AiMotoState.Create m_StateCreate;// Ai摩托状态:创建
 	public AiMotoState.Idle m_StateIdle;// Ai摩托状态:空闲
 	public AiMotoState.Reset m_StateReset;// Ai摩托状态:重置
-	public AiMotoState.Walk m_StateWalk;// Ai摩托状态:()()()()行走,普通状态
-	public AiMotoState.Hit m_StateHit;// Ai摩托状态:()()()()撞击, 但是被其他人撞击后进入这个状态
-	public AiMotoState.JumpLeft m_StateJumpLeft;// Ai摩托状态:()()()()向左跳跃,剩余动作为从左向右跳跃, 状态会逐渐转换过去
-	public AiMotoState.JumpRight m_StateJumpRight;// Ai摩托状态:()()()()向右跳跃,剩余动作为从右向左跳跃, 状态会逐渐转换过去
-	public AiMotoState.Jump m_StateJump;// Ai摩托状态:()()()()
+	public AiMotoState.Walk m_StateWalk;// Ai摩托状态:行走,普通状态
+	public AiMotoState.Hit m_StateHit;// Ai摩托状态:撞击, 但是被其他人撞击后进入这个状态
+	public AiMotoState.JumpLeft m_StateJumpLeft;// Ai摩托状态:向左跳跃,剩余动作为从左向右跳跃, 状态会逐渐转换过去
+	public AiMotoState.JumpRight m_StateJumpRight;// Ai摩托状态:向右跳跃,剩余动作为从右向左跳跃, 状态会逐渐转换过去
+	public AiMotoState.Jump m_StateJump;// Ai摩托状态:跳跃
 	public AiMotoState.Stop m_StateStop;// Ai摩托状态:停止
 	public AiMotoState.Ready m_StateReady;// Ai摩托状态: 在倒数计时状态中状态
 	public Vector3 m_HitPos = new Vector3();// 摩托撞击后的位置, 保存在这个Vec3里面.
@@ -325,13 +325,13 @@ public class AiMoto
 	                     bool bIsRank)
 	{
 		for (int i = 0; i < 2; ++i) {
-			Vector3 mVec3, target;
-			mVec3 = m_Obj.transform.position;
+			Vector3 motoPos, target;
+			motoPos = m_Obj.transform.position;
 			target = m_PathList [m_nCurrentPos];
-			Vector3 OffectedPos = target - mVec3;			// 获得我于目标的差
+			Vector3 offset = target - motoPos;			// 获得我于目标的差
 			
 			// 保留原始位置
-			float magnitude = OffectedPos.magnitude;// 矢量长度
+			float magnitude = offset.magnitude;// 矢量长度
 			float nLength = nTimeCount * m_nCurrentSpeed * m_nSlow;// 简化矢量
 			if (magnitude < nLength || magnitude == 0) {// 判断是否已经达到某一个点的位置
 				
@@ -347,7 +347,7 @@ public class AiMoto
 					}
 				}
 				
-				m_TargetQuat = Quaternion.LookRotation (OffectedPos);
+				m_TargetQuat = Quaternion.LookRotation (offset);
 			} else {
 				// 转向		
 				if (bRotation) {
@@ -357,14 +357,14 @@ public class AiMoto
 				}
 				
 				// 前移
-				Vector3 Pos = mVec3 + (OffectedPos / magnitude) * nLength;
+				Vector3 Pos = motoPos + (offset / magnitude) * nLength;
 				
-				float x = Vector3.Distance (Pos, m_Obj.transform.position);
+				float nDistance = Vector3.Distance (Pos, m_Obj.transform.position);
 				
 				m_Obj.transform.position = Pos;
 				
-				mVec3 = m_Obj.transform.position;
-				collectPos.Set (mVec3.x, mVec3.y + 1.6f, mVec3.z);
+				motoPos = m_Obj.transform.position;
+				collectPos.Set (motoPos.x, motoPos.y + 1.6f, motoPos.z);
 			
 				// 重新计算高度
 				if (Physics.Raycast (collectPos, Vector3.down, out m_Hit, 100, (int)WindowLayer.Ground)) {
@@ -373,7 +373,7 @@ public class AiMoto
 						m_Obj.transform.position.z);
 					// 排名标记
 					if (bIsRank)
-						Rank (x);
+						Rank (nDistance);
 				}
 				
 				return;

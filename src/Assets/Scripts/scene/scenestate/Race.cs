@@ -23,12 +23,12 @@ namespace SceneState
         public override void Execute(float nTime)
         {
             {
-                AiMoto AiMoto;
+                AiMoto aiMoto;
                 for (int i = 0; i < m_pOwner.m_MotoList.Length; i++)
                 {
-                    AiMoto = m_pOwner.m_MotoList[i];
-                    AiMoto.Update(nTime);
-                    AiMoto.CheckItem();
+                    aiMoto = m_pOwner.m_MotoList[i];
+                    aiMoto.Update(nTime);
+                    aiMoto.CheckItem();
                 }
             }
             

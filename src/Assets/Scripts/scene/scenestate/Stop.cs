@@ -22,27 +22,27 @@ namespace SceneState
             m_nTimeMax = 0.03f;
 
             {
-                AiMoto AiMoto;
+                AiMoto aiMoto;
                 for (int i = 0; i < m_pOwner.m_MotoList.Length; i++)
                 {
-                    AiMoto = m_pOwner.m_MotoList[i];
-                    AiMoto.ChangeToStop();
+                    aiMoto = m_pOwner.m_MotoList[i];
+                    aiMoto.ChangeToStop();
                 }
             }
             {
-                Car Car;
+                Car car;
                 for (int i = 0; i < m_pOwner.m_CarList.Length; i++)
                 {
-                    Car = m_pOwner.m_CarList[i];
-                    Car.ChangeToStop();
+                    car = m_pOwner.m_CarList[i];
+                    car.ChangeToStop();
                 }
             }
             {
-                AiMotoDeath AiMotoDeath;
+                AiMotoDeath aiMotoDeath;
                 for (int i = 0; i < m_pOwner.m_AiMotoDeathList.Length; i++)
                 {
-                    AiMotoDeath = m_pOwner.m_AiMotoDeathList[i];
-                    AiMotoDeath.ChangeToStop();
+                    aiMotoDeath = m_pOwner.m_AiMotoDeathList[i];
+                    aiMotoDeath.ChangeToStop();
                 }
             }
         }
@@ -60,27 +60,27 @@ namespace SceneState
         public override void Exit()
         {
             {
-                AiMoto AiMoto;
+                AiMoto aiMoto;
                 for (int i = 0; i < m_pOwner.m_MotoList.Length; i++)
                 {
-                    AiMoto = m_pOwner.m_MotoList[i];
-                    AiMoto.ChangeToWalk();
+                    aiMoto = m_pOwner.m_MotoList[i];
+                    aiMoto.ChangeToWalk();
                 }
             }
             {
-                Car Car;
+                Car car;
                 for (int i = 0; i < m_pOwner.m_CarList.Length; i++)
                 {
-                    Car = m_pOwner.m_CarList[i];
-                    Car.ChangeToWalk();
+                    car = m_pOwner.m_CarList[i];
+                    car.ChangeToWalk();
                 }
             }
             {
-                AiMotoDeath AiMotoDeath;
+                AiMotoDeath aiMotoDeath;
                 for (int i = 0; i < m_pOwner.m_AiMotoDeathList.Length; i++)
                 {
-                    AiMotoDeath = m_pOwner.m_AiMotoDeathList[i];
-                    AiMotoDeath.ChangeToWalk();
+                    aiMotoDeath = m_pOwner.m_AiMotoDeathList[i];
+                    aiMotoDeath.ChangeToWalk();
                 }
             }
         }
