@@ -184,8 +184,8 @@ namespace MyMotoState
                 	}
                 	else
                 	{
-                		float temp = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.eulerAngles.z, 0 , ref m_nVelocity, 0.1f);
-						m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, temp);
+                		float angle = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.eulerAngles.z, 0 , ref m_nVelocity, 0.1f);
+						m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, angle);
                 	}
                 }
 				
@@ -236,13 +236,13 @@ namespace MyMotoState
 			{
                 m_nTimeCount = m_nTime;
 				m_nTime = 0.0f;
-				float temp = 0.0f;
+				float angle = 0.0f;
 
                     m_pOwner.m_Obj.transform.Rotate(0, -m_nLeftRotate * m_nTimeCount, 0);
                     m_nLeftRotate = Mathf.Clamp(m_nLeftRotate, Comm.MIN_ANGLE[Comm.DIR_MODE], Comm.MAX_ANGLE[Comm.DIR_MODE]) 
                     	+ m_pOwner.m_nCurrentSpeed * m_pOwner.m_nSlow; 
-                    temp = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.eulerAngles.z, 16f, ref m_nVelocity, 0.3f);
-                    m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, temp);
+                    angle = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.eulerAngles.z, 16f, ref m_nVelocity, 0.3f);
+                    m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, angle);
 
                 m_pOwner.Forward(m_nTimeCount);
             }
@@ -290,13 +290,13 @@ namespace MyMotoState
 			{
                 m_nTimeCount = m_nTime;
 				m_nTime = 0.0f;
-				float temp = 0.0f;
+				float angle = 0.0f;
 
                 m_pOwner.m_Obj.transform.Rotate(0, m_nRightRotate * m_nTimeCount, 0);
                 m_nRightRotate = Mathf.Clamp(m_nRightRotate, Comm.MIN_ANGLE[Comm.DIR_MODE], Comm.MAX_ANGLE[Comm.DIR_MODE]) 
                 	+ m_pOwner.m_nCurrentSpeed * m_pOwner.m_nSlow;
-                temp = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.eulerAngles.z, -16f, ref m_nVelocity, 0.3f);
-                m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, temp);
+                angle = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.eulerAngles.z, -16f, ref m_nVelocity, 0.3f);
+                m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, 0, angle);
 				
 
                 m_pOwner.Forward(m_nTimeCount);
@@ -336,33 +336,33 @@ namespace MyMotoState
             m_nTimeMax = 0.006f;
             
             //检查当前位置
-			float temp = m_pOwner.m_Obj.transform.localPosition.x - m_pOwner.m_MotoStarPos.x;
-			float abs_temp = temp % 3;
-			if(abs_temp != 0)
+			float offsetX = m_pOwner.m_Obj.transform.localPosition.x - m_pOwner.m_MotoStarPos.x;
+			float remainder = offsetX % 3;
+			if(remainder != 0)
 			{
 				if(m_pOwner.m_nLastDir == 0)
 				{
-					if(abs_temp > 0)
+					if(remainder > 0)
 					{
-						m_nTargetX = temp - abs_temp;
+						m_nTargetX = offsetX - remainder;
 						Debug.Log("fuck4");
 					}
 					else
 					{
-						m_nTargetX = temp - (3 + abs_temp);
+						m_nTargetX = offsetX - (3 + remainder);
 						Debug.Log("fuck3");
 					}
 				}
 				else if(m_pOwner.m_nLastDir == 1)
 				{
-					if(abs_temp > 0)
+					if(remainder > 0)
 					{
-						m_nTargetX = temp + (3 - abs_temp);
+						m_nTargetX = offsetX + (3 - remainder);
 						Debug.Log("fuck2");
 					}
 					else
 					{
-						m_nTargetX = temp - abs_temp;
+						m_nTargetX = offsetX - remainder;
 						Debug.Log("fuck1");
 					}
 				}
@@ -469,8 +469,8 @@ namespace MyMotoState
 					m_nTime = 0.0f;
                 	
                 	//      2.控制朝向
-                	float temp = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.localEulerAngles.y, -15f, ref m_nVelocity, m_nSmooth);
-	                m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, temp, 0);
+                	float angle = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.localEulerAngles.y, -15f, ref m_nVelocity, m_nSmooth);
+	                m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, angle, 0);
 				
 					//      3.控制位置
 					if(m_pOwner.m_Obj.transform.localPosition.x > -6f + m_pOwner.m_MotoStarPos.x)
@@ -542,8 +542,8 @@ namespace MyMotoState
 					m_nTime = 0.0f;
                 	
                 	//      2.控制朝向
-                	float temp = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.localEulerAngles.y, 15f, ref m_nVelocity, m_nSmooth);
-	                m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, temp, 0);
+                	float angle = Mathf.SmoothDampAngle(m_pOwner.m_SubObj.transform.localEulerAngles.y, 15f, ref m_nVelocity, m_nSmooth);
+	                m_pOwner.m_SubObj.transform.localEulerAngles = new Vector3(0, angle, 0);
 				
 					//      3.控制位置
 					if(m_pOwner.m_Obj.transform.localPosition.x < 6f + m_pOwner.m_MotoStarPos.x)
