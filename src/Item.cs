@@ -369,7 +369,7 @@ public class Item{
 		Vector3 pos = m_Obj.transform.position;
 		float nDis = nTimeCount * m_nSpeed;
 		Vector3 posTwo = pos + m_Obj.transform.forward * nDis;
-		m_MissleAttackDis += (float)nDis;
+		m_MissleAttackDis += nDis;
 		m_Obj.transform.position = new Vector3(posTwo.x, 2.4f, posTwo.z);
 	}
 	public void ChangeToNone()

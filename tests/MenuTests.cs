@@ -8,8 +8,7 @@ public class MenuTests
 {
 	static string TempFile()
 	{
-		string file = Path.Combine(Path.GetTempPath(), "moto-" + Guid.NewGuid().ToString("N") + ".prefs");
-		return file;
+		return Path.Combine(Path.GetTempPath(), "moto-" + Guid.NewGuid().ToString("N") + ".prefs");
 	}
 
 	[Fact]

@@ -150,7 +150,7 @@ public class UiBuyItemWin : MonoBehaviour
 		
 		GameObject chestObj;
 
-		chestObj = GameObject.Find ("TurnNode/Player/Root/Waist/Chest").gameObject;
+		chestObj = GameObject.Find ("TurnNode/Player/Root/Waist/Chest");
 
 		Transform nWeaponPos = chestObj.transform.Find ("WeaponPos3");
 		
@@ -165,8 +165,6 @@ public class UiBuyItemWin : MonoBehaviour
 		
 		weaponPosObj.transform.localPosition = Vector3.zero;
 		weaponPosObj.transform.localEulerAngles = Vector3.zero;
-		
-		nID = m_Client.m_nPlayerBase.m_nWeaponID;
 		
 		AttachWeapon (nID, weaponPosObj);
 		

@@ -266,7 +266,7 @@ public class MainWin : MonoBehaviour {
 
 
         //关闭时间轴上的摩托
-        GameObject.Find("TurnNode/Player").gameObject.SetActive(false);
+        GameObject.Find("TurnNode/Player").SetActive(false);
 	}
 	//开始按钮事件
 	public void Main_StartBt_Event(GameObject obj, int index)

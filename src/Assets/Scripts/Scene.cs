@@ -534,8 +534,7 @@ public class Scene
 		m_Camera.transform.position = m_MyMoto.m_SubObj.transform.position + new Vector3(0, m_nHaight, 0) + dir * m_nDistance;
 		
 		//比率：每2.5米减少15度
-		float d = fieldOfView - ratio * 15;
-		m_Camera.fieldOfView = d;
+		m_Camera.fieldOfView = fieldOfView - ratio * 15;
 		
 		return;
 	}
@@ -745,7 +744,7 @@ public class Scene
 	{
 		if (type == 0)
 		{
-			this.m_nGameNitrogen += (int)value;
+			this.m_nGameNitrogen += value;
 			if (this.m_nGameNitrogen < 0)
 			{
 				this.m_nGameNitrogen = 0;

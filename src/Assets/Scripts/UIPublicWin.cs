@@ -684,13 +684,13 @@ public class UIPublicWin : MonoBehaviour
             tran = win.transform.Find("Info").Find(i.ToString());
             if (m_nGiftTemplate.m_nContent.Length > i) {
                 tran.gameObject.SetActive(true);
-                label = tran.transform.Find("count").GetComponent<UILabel>();
+                label = tran.Find("count").GetComponent<UILabel>();
                 label.text = string.Empty + m_nGiftTemplate.m_nContent[i][1];
                 if (count <= 3){
-                    label = tran.transform.Find("name").GetComponent<UILabel>();
+                    label = tran.Find("name").GetComponent<UILabel>();
                     label.text = m_strItemName[m_nGiftTemplate.m_nContent[i][0] - 1];
                 }
-                tran.transform.Find("icon").GetComponent<UISprite>().spriteName = m_strItemIcon[m_nGiftTemplate.m_nContent[i][0] - 1];
+                tran.Find("icon").GetComponent<UISprite>().spriteName = m_strItemIcon[m_nGiftTemplate.m_nContent[i][0] - 1];
                 tran.GetComponent<UIGameEvent>().onClick = Gilf_TipBt_Event;
                 tran.GetComponent<UIGameEvent>().m_nIndex = m_nGiftTemplate.m_nContent[i][0];
             }else {

@@ -56,7 +56,7 @@ namespace MyMotoSecondState
                 if (m_pOwner.m_Win.m_Scene.m_eStatus == SceneState.STATUS.SLOW )
                     return;
 
-				if((m_pOwner.m_eStatus == MyMotoState.STATUS.WALK || m_pOwner.m_eStatus == MyMotoState.STATUS.MOVE_LEFT || m_pOwner.m_eStatus == MyMotoState.STATUS.MOVE_RIGHT))
+				if(m_pOwner.m_eStatus == MyMotoState.STATUS.WALK || m_pOwner.m_eStatus == MyMotoState.STATUS.MOVE_LEFT || m_pOwner.m_eStatus == MyMotoState.STATUS.MOVE_RIGHT)
                 {
                     //---[攻击判定]------------------------------
                     if(m_pOwner.m_MotoWeapon1 != null)

@@ -164,7 +164,7 @@ void Start ()
 		}
 		
 		GameObject player = GameObject.Find("TurnNode/Player");
-		player.gameObject.SetActive(false);
+		player.SetActive(false);
 
 	}
 

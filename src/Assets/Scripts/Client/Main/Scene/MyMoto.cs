@@ -1257,7 +1257,7 @@ public class MyMoto
         {
             vectorForce = obj.transform.TransformDirection(new Vector3(5f, 0, z));
         }
-        obj.transform.gameObject.rigidbody.AddForce(vectorForce * 30f);
+        obj.rigidbody.AddForce(vectorForce * 30f);
         m_Win.m_Scene.m_MotoGetItems[id]++;//碰撞计数
 
         ItemTemplate template = Client.GetInstance().m_ItemManager.GetTemplate(id);
@@ -1660,13 +1660,13 @@ public class MyMoto
         collectPos.Set(m_Obj.transform.position.x, m_Obj.transform.position.y + 0.6f, m_Obj.transform.position.z);
 
         UnityEngine.Debug.DrawRay(collectPos, m_Obj.transform.forward * 3.0f);//前方测悬崖
-        if (Physics.Raycast(collectPos, m_Obj.transform.forward * 1.0f, out m_Hit, 3.0f, (1 << 10) + (1 << 11)))//向前方探测
+        if (Physics.Raycast(collectPos, m_Obj.transform.forward, out m_Hit, 3.0f, (1 << 10) + (1 << 11)))//向前方探测
         {
             nAngle = -(Vector3.Angle(m_Hit.normal, m_Obj.transform.forward) - 90.0f);
             return 2;
         }
 
-        if (Physics.Raycast(collectPos, m_Obj.transform.forward * 1.0f, out m_Hit, 3.0f, (1 << 9) + (1 << 12)))//障碍物
+        if (Physics.Raycast(collectPos, m_Obj.transform.forward, out m_Hit, 3.0f, (1 << 9) + (1 << 12)))//障碍物
         {
             nAngle = Vector3.Angle(m_Hit.normal, m_Obj.transform.forward) + 270f;
             return 1;
