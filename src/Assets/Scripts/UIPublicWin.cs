@@ -411,7 +411,7 @@ public class UIPublicWin : MonoBehaviour
             sprite = tran.Find("Sprite").GetComponent<UISprite>();
             sprite.spriteName = giftTemplate.m_strIcon_Shop;
             gameEvent = tran.Find("Buy").GetComponent<UIGameEvent>();
-            gameEvent.onClick = ButGift_Buty_Event;
+            gameEvent.onClick = BuyGift_BuyBt_Event;
             gameEvent.m_nIndex = i;
             gameEvent.GetComponentInChildren<UILabel>().text = m_nBtnName;
             label = tran.Find("price").GetComponent<UILabel>();
@@ -446,7 +446,7 @@ public class UIPublicWin : MonoBehaviour
         Debug.Log(index);
     }
 
-    public void ButGift_Buty_Event(GameObject obj, int index)
+    public void BuyGift_BuyBt_Event(GameObject obj, int index)
     {
         SoundManger.playOneShot(Comm.SOUND_BTN, 0.5f);
         Debug.Log(index);
