@@ -152,6 +152,11 @@ public class MenuTests
 		Assert.Equal(1, PlayerPrefs.GetInt("moto_weaponisbuy_1", 0));
 		w.Tap("WeaponPanel/List/ItemList/Grid/0/Buy");
 		Assert.Equal(19, w.Player.m_nWeaponID);
+		// 再打开武器界面: 装备着的第一把武器挂着旗子
+		w.Tap("UIPublicPanel/Info/Return");
+		w.Tap("MainPanel/Weapon");
+		Assert.True(w.Active("WeaponPanel/List/ItemList/Grid/0/flag"));
+		Assert.False(w.Active("WeaponPanel/List/ItemList/Grid/1/flag"));
 		w.Tap("WeaponPanel/List/ItemList/Grid/1/Equip");
 		Assert.Equal(20, w.Player.m_nWeaponID);
 
@@ -338,6 +343,7 @@ public class MenuTests
 		Assert.Equal("进入武器界面，购买武器", w.Dialog());
 		w.Tap("TutorialPanel/Weapon(Clone)");
 		Assert.Equal("UIWeapon", w.Client.m_strCurrentScriptName);
+		Assert.False(w.Active("WeaponPanel/List/ItemList/Grid/0/flag"));
 		w.Tap("TutorialPanel/Buy(Clone)");
 		Assert.Equal(500, w.Player.m_nGold);
 		Assert.Equal(19, w.Player.m_nWeaponID);

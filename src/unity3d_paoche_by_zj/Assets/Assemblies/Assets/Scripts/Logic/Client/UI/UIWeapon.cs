@@ -45,7 +45,7 @@ public class UIWeapon : MonoBehaviour {
             FlagObj[i] = m_Win.transform.Find(string.Format("List/ItemList/Grid/{0}/flag",i)).gameObject;
             if (i == 0)
             {
-                FlagObj[i].SetActive(false);
+                FlagObj[i].SetActive(m_Client.m_nPlayerBase.m_WeaponIsBuy[i] == 1 && m_Client.m_nPlayerBase.m_nWeaponID == m_weaponIDs[i]);
             }
             else
             {
