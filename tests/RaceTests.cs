@@ -63,6 +63,9 @@ public class RaceTests
 		w.Press(HUD + "Right/RightBtn", false);
 		w.Step();
 		Assert.True(Vector3.Angle(s.m_MyMoto.m_Obj.transform.forward, Vector3.forward) < 1f);
+		// 向右倾的车身回正
+		Assert.True(RaceTrack.Until(w, () => s.m_MyMoto.m_StateWalk.m_nTick == 2, 2f));
+		Assert.Equal(0f, s.m_MyMoto.m_SubObj.transform.localEulerAngles.z);
 
 		// AI摩托沿着车道走, 和玩家一起排名
 		for (int i = 0; i < 3; i++)
@@ -325,6 +328,42 @@ public class RaceTests
 		Assert.Equal(ItemState.STATUS.DEATH, item.m_eStatus);
 		Assert.Null(s.m_MyMoto.m_TargetMoto);
 		Assert.False(item.m_Obj.activeSelf);
+	}
+
+	// 同一帧里的两次伤害只扣一次血; 无敌时间过后才再扣
+	[Fact]
+	public void TwoHitsInOneFrameTakeHpOnce()
+	{
+		GameWorld w;
+		Scene s = Racing(1, out w);
+		int nHp = s.m_MyMoto.m_nHp;
+		s.m_MyMoto.SetHP(-10);
+		s.m_MyMoto.SetHP(-10);
+		Assert.Equal(nHp - 10, s.m_MyMoto.m_nHp);
+		w.Wait(0.6f);
+		nHp = s.m_MyMoto.m_nHp;
+		s.m_MyMoto.SetHP(-10);
+		Assert.Equal(nHp - 10, s.m_MyMoto.m_nHp);
+	}
+
+	// 导弹打中的路障看得见地闪几下, 一秒内消失; 吸过来的金币在每秒60帧时也按走过的时间飞
+	[Fact]
+	public void ABreachedBlockAndAnAttractedCoinKeepTheirTime()
+	{
+		GameWorld w;
+		Scene s = Racing(3, out w);
+		Item block = (Item)s.m_BreachList[0];
+		block.ChangeToBreach();
+		Assert.True(block.m_Obj.activeSelf);
+		for (int i = 0; i < 30; i++) block.Update(Host.FRAME);
+		Assert.Equal(ItemState.STATUS.DEATH, block.m_eStatus);
+
+		Item gold = s.m_ItemList.Find(it => it != null && it.m_Template.m_nId == 1 && it.m_eStatus != ItemState.STATUS.DEATH);
+		Vector3 pos = s.m_MyMoto.m_Obj.transform.localPosition + new Vector3(0f, 0f, 20f);
+		gold.m_Obj.transform.localPosition = pos;
+		gold.ChangeToGoldAttrace(1);
+		for (int i = 0; i < 4; i++) gold.Update(1f / 60f);
+		Assert.True(Vector3.Distance(pos, gold.m_Obj.transform.localPosition) > 2f);
 	}
 
 	// 结束时各模式的名次与奖励: 竞速按冲线名次, 生存按击杀数, 障碍按用时, 教程总是第一; 死了是第四

@@ -22,14 +22,20 @@ namespace UnityEngine
 
 		public static float Lerp(float from, float to, float t) { return from + (to - from) * Clamp01(t); }
 
-		// 角度平滑阻尼, 走最短的一侧, 用本帧的 Time.deltaTime
-		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime)
+		// 两个角度之间最短的差 (-180, 180]
+		public static float DeltaAngle(float current, float target)
 		{
 			float delta = target - current;
 			delta -= MathF.Floor(delta / 360f) * 360f;
 			if (delta > 180f)
 				delta -= 360f;
-			return SmoothDamp(current, current + delta, ref currentVelocity, smoothTime, Time.deltaTime);
+			return delta;
+		}
+
+		// 角度平滑阻尼, 走最短的一侧, 用本帧的 Time.deltaTime
+		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime)
+		{
+			return SmoothDamp(current, current + DeltaAngle(current, target), ref currentVelocity, smoothTime, Time.deltaTime);
 		}
 
 		// 临界阻尼弹簧 (无最大速度)

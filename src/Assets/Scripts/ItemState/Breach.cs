@@ -13,10 +13,10 @@ namespace ItemState
 		public override void Enter() 
 		{
 			m_pOwner.m_eStatus = STATUS.BREACH;
-			m_pOwner.m_Obj.SetActive(false);
+			m_pOwner.m_Obj.SetActive(true);
 			m_nTick = 1;
 			m_nTime = 0;
-			m_nTimeMax = 3.6f;
+			m_nTimeMax = 0.06f;
 			m_nFrame = 0;
 		}
 		

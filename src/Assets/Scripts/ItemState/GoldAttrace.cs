@@ -36,7 +36,7 @@ namespace ItemState
 				m_nTime += nTime;
 				if(m_nTime >= m_nTimeMax)
 				{
-					m_nTimeCount += nTime;
+					m_nTimeCount += m_nTime;
 					m_nTime  = 0;
 					Vector3 motoLocalPosition = m_pOwner.m_Scene.m_MyMoto.m_Obj.transform.localPosition;
 					float   dis = Vector3.Distance(m_pOwner.m_Obj.transform.localPosition,motoLocalPosition);

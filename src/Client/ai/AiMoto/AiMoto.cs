@@ -233,6 +233,7 @@ public class AiMoto
 		if (m_bEndReduceSpeedEnable) {
 			m_nCurrentSpeed--;
 			if (m_nCurrentSpeed <= 0.0f) {
+				m_nCurrentSpeed = 0.0f;
 				m_bEndReduceSpeedEnable = false;
 			}
 		}

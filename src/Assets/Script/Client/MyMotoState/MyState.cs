@@ -177,7 +177,7 @@ namespace MyMotoState
                 m_pOwner.Forward(m_nTimeCount);
                 if(m_nTick == 1)
                 {
-                	if(-0.01f <= m_pOwner.m_SubObj.transform.localEulerAngles.z && m_pOwner.m_SubObj.transform.localEulerAngles.z <= 0.01f)
+                	if(-0.01f <= Mathf.DeltaAngle(0, m_pOwner.m_SubObj.transform.localEulerAngles.z) && Mathf.DeltaAngle(0, m_pOwner.m_SubObj.transform.localEulerAngles.z) <= 0.01f)
                 	{
 	                	m_nTick = 2;
                 		m_pOwner.m_SubObj.transform.localEulerAngles = Vector3.zero;

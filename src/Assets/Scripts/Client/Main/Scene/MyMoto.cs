@@ -1288,7 +1288,7 @@ public class MyMoto
     {
         if (hp < 0)
         {
-            if (m_nHpTime == 0f)
+            if (!m_bHpTime)
             {
                 m_bHpTime = true;
                 m_nHp += hp;
